@@ -1,4 +1,3 @@
-using assistment.Model;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,3 @@
-using assistment.Model;
 using MigraDoc.DocumentObjectModel;
 using MigraDoc.DocumentObjectModel.Tables;
 using MigraDoc.Rendering;
@@ -291,7 +290,7 @@ namespace WpfApp1.Pages.Manager
                     // Until a second section exists, LastSection is the first one. After each pass
                     // it is the section added at the end of the previous loop, so each worker's
                     // table starts on a new page.
-                    sections.LastSection.Add(table);
+                    doc.LastSection.Add(table);
 
                     font_Paragraph = new Font("Times New Roman", Unit.FromPoint(36));
                     paragraph_for_select_table.Format.Font.ApplyFont(font_Paragraph);

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using WpfApp1.Model;
 
 namespace WpfApp1.Pages.Mechanic
 {

@@ -20,6 +20,9 @@ namespace WpfApp1
         public MainWindow()
         {
             InitializeComponent();
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(3) };
+            timer.Tick += timerTick;
+            timer.Start();
         }
 
         private void ProfileMenuOpen(object sender, RoutedEventArgs e)

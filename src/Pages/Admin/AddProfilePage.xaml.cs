@@ -18,8 +18,8 @@ namespace WpfApp1.Pages.Admin
         public AddProfilePage()
         {
             InitializeComponent();
-            // The insertion order decides the stored role value: SelectedIndex 0, 1, 2. With no
-            // selection the role is -1.
+            // The insertion order decides the stored role value: SelectedIndex 0, 1, 2 is stored as
+            // role 1, 2, 3. With no selection the role is 0.
             cb_role.Items.Add("Администратор");
             cb_role.Items.Add("Менеджер");
             cb_role.Items.Add("Механик");
@@ -99,7 +99,7 @@ namespace WpfApp1.Pages.Admin
                         {
                             login = Encruption.hashString(tb_login.Text),
                             password = Encruption.hashString(tb_password.Password),
-                            role = cb_role.SelectedIndex,
+                            role = cb_role.SelectedIndex + 1,
                         };
                         _context.Users.Add(users);
                         _context.SaveChanges();

@@ -301,8 +301,8 @@ namespace WpfApp1.Pages.Admin
                     case "Расходники":
                         dgc.Columns[0].Header = "Идентификатор";
                         dgc.Columns[1].Header = "Услуга";
-                        dgc.Columns[3].Header = "Цена";
-                        dgc.Columns[4].Header = "Расходник";
+                        dgc.Columns[2].Header = "Цена";
+                        dgc.Columns[3].Header = "Расходник";
                         break;
                     case "Заказ":
                         dgc.Columns[0].Header = "Идентификатор";
@@ -768,7 +768,7 @@ namespace WpfApp1.Pages.Admin
                                 {
                                     if (value.EndsWith(" WHERE ("))
                                     {
-                                        value += $" OR `{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}";
+                                        value += $"`{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}";
                                     }
                                     else { value += $" OR `{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}"; }
                                 }
@@ -825,7 +825,7 @@ namespace WpfApp1.Pages.Admin
                             {
                                 if (item_Control.IsChecked == true)
                                 {
-                                    value += $" OR `{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}";
+                                    value += $") AND (`{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}";
                                 }
                                 if (item_Control.IsChecked == false)
                                 {
@@ -839,7 +839,7 @@ namespace WpfApp1.Pages.Admin
                                 {
                                     if (value.EndsWith("AND ("))
                                     {
-                                        value += $" OR `{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}";
+                                        value += $"`{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}";
                                     }
                                     else { value += $" OR `{return_category_en(cb_category.SelectedItem.ToString())}` = {item_Control.Content}"; }
                                 }
@@ -1560,8 +1560,7 @@ namespace WpfApp1.Pages.Admin
                         Order isr= _context.Order.Where(work => work.id == ID).Select(work => work).FirstOrDefault();
                             isr.vechicle= _context.Vehicle.Where(veh => veh.state_number == cb_vechicle.SelectedItem.ToString()).Select(veh => veh.id).FirstOrDefault();
                             isr.worker = cb_worker.SelectedIndex + 1;
-                            // Edit always stores status 1, whatever cb_status shows.
-                            isr.status = 1;
+                            isr.status = cb_status.SelectedIndex + 1;
                             isr.repair_start_date = Convert.ToDateTime(dp_request_date.SelectedDate.Value.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds));
                             isr.repair_completion_date = Convert.ToDateTime(dp_repair_completion_date.SelectedDate.Value.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds));
                             isr.request_date = dtr.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds);
@@ -2389,10 +2388,9 @@ namespace WpfApp1.Pages.Admin
                             cb_vechicle.SelectedIndex = order.vechicle - 1;
                             cb_worker.SelectedIndex = Convert.ToInt32(order.worker) - 1;
                             cb_status.SelectedIndex = Convert.ToInt32(order.status) - 1;
-                            dp_request_date.SelectedDate = Convert.ToDateTime(order.request_date);
-                            // The second picker is filled from repair_start_date and the first
-                            // from request_date.
-                            dp_repair_completion_date.SelectedDate = Convert.ToDateTime(order.repair_start_date);
+                            // Each picker is filled from the column that Save writes it to.
+                            dp_request_date.SelectedDate = Convert.ToDateTime(order.repair_start_date);
+                            dp_repair_completion_date.SelectedDate = Convert.ToDateTime(order.repair_completion_date);
                             break;
                         case "Rols":
                             WindowBlack.Visibility = Visibility.Visible;

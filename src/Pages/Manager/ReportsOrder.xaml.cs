@@ -49,10 +49,9 @@ namespace WpfApp1.Pages.Manager
             {
                 bool flag = true;
                 // Both dates get the current time of day added, so the filter moves with the
-                // clock. The "hh" format is the 12-hour clock, so an afternoon time prints as its
-                // morning hour. Example: From 01.03 at 15:30 now becomes "2024-03-01 03:30:00" for
-                // a 2024 date.
-                var query = "SELECT * FROM `Order` a, `Vehicle` b, `Workers` c, `Status` d WHERE (a.vechicle = b.id AND a.`status` = d.id AND c.id = a.worker AND request_date > '" + DatePickerFrom.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd hh:mm:ss") + "' AND '" + DatePickerTo.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd hh:mm:ss") + "' > transfer_date AND c.id = ";
+                // clock. Example: From 01.03 at 15:30 now becomes "2024-03-01 15:30:00" for a 2024
+                // date.
+                var query = "SELECT * FROM `Order` a, `Vehicle` b, `Workers` c, `Status` d WHERE (a.vechicle = b.id AND a.`status` = d.id AND c.id = a.worker AND request_date > '" + DatePickerFrom.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd HH:mm:ss") + "' AND '" + DatePickerTo.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd HH:mm:ss") + "' > transfer_date AND c.id = ";
 
                 for (int i = 0; i < itmescontrol.Items.Count; i++)
                 {
@@ -79,7 +78,7 @@ namespace WpfApp1.Pages.Manager
                             // Each later worker repeats the whole join and date condition in its
                             // own parenthesised group, because AND binds tighter than OR and a
                             // bare "OR c.id = x" would drop the join and date filter.
-                            query += ") OR (a.vechicle = b.id AND a.`status` = d.id AND c.id = a.worker AND request_date > '" + DatePickerFrom.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd hh:mm:ss") + "' AND '" + DatePickerTo.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd hh:mm:ss") + "' > transfer_date AND c.id = " + _context.Workers.Where(worker => worker.surname == surname && worker.name == name && worker.patronymic == patr).Select(worker => worker.id).FirstOrDefault();
+                            query += ") OR (a.vechicle = b.id AND a.`status` = d.id AND c.id = a.worker AND request_date > '" + DatePickerFrom.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd HH:mm:ss") + "' AND '" + DatePickerTo.SelectedDate.Value.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds).ToString("yyyy-MM-dd HH:mm:ss") + "' > transfer_date AND c.id = " + _context.Workers.Where(worker => worker.surname == surname && worker.name == name && worker.patronymic == patr).Select(worker => worker.id).FirstOrDefault();
                         }
 
                     }

@@ -44,10 +44,8 @@ namespace WpfApp1.Pages.Mechanic
                     check_box.Content = $"{services[j]} ({consumables[j]})";
                     itemsContol1.Items.Add(check_box);
                 }
-                // No item is selected yet when the constructor runs, so SelectedItem is null here
-                // and ToString throws; the catch below then shows the message and the chips stay
-                // empty.
-                int vechicle_id = _context.Vehicle.Where(veh => veh.state_number == cb_car_number.SelectedItem.ToString()).Select(veh => veh.id).FirstOrDefault();
+                // Reads the car of the same latest order as the lists above, as Select_Order does.
+                int vechicle_id = Convert.ToInt32(_context.Database.SqlQuery<String>($"SELECT vechicle FROM `Order` WHERE id = (SELECT Max(id) FROM `Order` WHERE worker = {2})").FirstOrDefault());
                 int CarModel = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.car_model).FirstOrDefault();
                 CarModelChip1.Content = _context.Car_model.Where(model => model.id == CarModel).Select(model => model.car_Model).FirstOrDefault();
                 // Value throws when the model has no brand or no model row matched, since

@@ -1,0 +1,110 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace WpfApp1.Tests
+{
+    public class EditDataBasePageTests
+    {
+        /// <summary>table_switcher loads every table_generate query through the matching DbSet.</summary>
+        [Fact]
+        public void table_switcher_loads_every_table()
+        {
+            var _context = DBEntities.GetContext();
+            var tables = new Dictionary<string, IList>
+            {
+                { "Car_brand", _context.Car_brand.SqlQuery("SELECT * FROM `Car_brand`").ToList() },
+                { "Car_model", _context.Car_model.SqlQuery("SELECT * FROM `Car_model`").ToList() },
+                { "Client", _context.Client.SqlQuery("SELECT * FROM `Client`").ToList() },
+                { "Consumables", _context.Consumables.SqlQuery("SELECT * FROM `Consumables`").ToList() },
+                { "Order", _context.Order.SqlQuery("SELECT * FROM `Order`").ToList() },
+                { "Rols", _context.Rols.SqlQuery("SELECT * FROM `Rols`").ToList() },
+                { "Services", _context.Services.SqlQuery("SELECT * FROM `Services`").ToList() },
+                { "Status", _context.Status.SqlQuery("SELECT * FROM `Status`").ToList() },
+                { "Users", _context.Users.SqlQuery("SELECT * FROM `Users`").ToList() },
+                { "Vehicle", _context.Vehicle.SqlQuery("SELECT * FROM `Vehicle`").ToList() },
+                { "Works", _context.Works.SqlQuery("SELECT * FROM `Works`").ToList() },
+                { "Workers", _context.Workers.SqlQuery("SELECT * FROM `Workers`").ToList() },
+            };
+            foreach (var table in tables)
+                Assert.True(table.Value.Count > 0, table.Key);
+            Assert.Contains(_context.Order.SqlQuery("SELECT * FROM `Order`").ToList(), o => o.id == 1 && o.request_date == new DateTime(2026, 3, 1, 9, 0, 0));
+        }
+
+        /// <summary>serach_string_generate and filtr_generate read the columns and their types from INFORMATION_SCHEMA.</summary>
+        [Fact]
+        public void Schema_lookups_give_the_columns_and_their_types()
+        {
+            var _context = DBEntities.GetContext();
+            List<string> col = _context.Database.SqlQuery<string>("SELECT COLUMN_NAME FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = 'example_autorepair' AND TABLE_NAME = {0}", "Car_model").ToList();
+            Assert.Equal(new[] { "id", "car_brand", "car_model", "year_of_release" }, col.Select(c => c.ToLower()));
+
+            string DataType(string en_table, string column) => _context.Database.SqlQuery<string>("SELECT DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = 'example_autorepair' AND TABLE_NAME = '" + en_table + "' AND COLUMN_NAME = '" + column + "'").First();
+            Assert.Equal("text", DataType("Car_brand", "car_brand"));
+            Assert.Equal("datetime", DataType("Order", "request_date"));
+            Assert.Equal("int", DataType("Order", "status"));
+        }
+
+        /// <summary>DataGridFill with search text and a filter, on a text field and on a numeric field.</summary>
+        [Fact]
+        public void DataGridFill_search_and_filter_queries_return_the_matching_rows()
+        {
+            var _context = DBEntities.GetContext();
+            var text = _context.Car_brand.SqlQuery("SELECT * FROM `Car_brand` WHERE (`id` LIKE '%ad%' OR `car_brand` LIKE '%ad%') AND (`car_brand` = 'Lada')").ToList();
+            Assert.Equal(new[] { "Lada" }, text.Select(b => b.car_brand));
+
+            var numeric = _context.Car_model.SqlQuery("SELECT * FROM `Car_model` WHERE (`id` LIKE '%a%' OR `car_brand` LIKE '%a%' OR `car_model` LIKE '%a%' OR `year_of_release` LIKE '%a%') AND (`year_of_release` = 2019 OR `year_of_release` = 2020)").ToList();
+            Assert.Equal(new[] { "Granta", "Vesta" }, numeric.Select(m => m.car_Model).OrderBy(m => m));
+        }
+
+        /// <summary>btn_add_car_brand_Click: Add, a SaveChangesAsync that is not awaited, then DataGridFill's query.</summary>
+        [Fact]
+        public void btn_add_car_brand_Click_adds_a_row_the_next_query_shows()
+        {
+            var _context = DBEntities.GetContext();
+            string brand = "Brand" + TestData.Unique();
+            Car_brand isr = new Car_brand()
+            {
+                car_brand = brand,
+            };
+            _context.Car_brand.Add(isr);
+            _context.SaveChangesAsync();
+
+            Assert.Contains(_context.Car_brand.SqlQuery("SELECT * FROM `Car_brand`").ToList(), b => b.car_brand == brand);
+        }
+
+        /// <summary>btn_add_car_brand_Click in edit mode changes the tracked row and saves it.</summary>
+        [Fact]
+        public void btn_add_car_brand_Click_saves_an_edited_row()
+        {
+            var _context = DBEntities.GetContext();
+            var brand = new Car_brand { car_brand = "Brand" + TestData.Unique() };
+            _context.Car_brand.Add(brand);
+            _context.SaveChanges();
+            int ID = brand.id;
+            string edited = "Edited" + TestData.Unique();
+
+            _context.Car_brand
+                .Where(work => work.id == ID)
+                .Select(work => work).FirstOrDefault().car_brand = edited;
+            _context.SaveChangesAsync();
+
+            Assert.Equal(edited, _context.Database.SqlQuery<string>("SELECT car_brand FROM Car_brand WHERE id = {0}", ID).Single());
+        }
+
+        /// <summary>btn_delete_Click: the DELETE runs though First() throws on its empty result.</summary>
+        [Fact]
+        public void btn_delete_Click_removes_the_row()
+        {
+            var _context = DBEntities.GetContext();
+            var brand = new Car_brand { car_brand = "Brand" + TestData.Unique() };
+            _context.Car_brand.Add(brand);
+            _context.SaveChanges();
+
+            Assert.ThrowsAny<Exception>(() => _context.Car_brand.SqlQuery($"DELETE FROM {"Car_brand"} WHERE id={brand.id}").First());
+            Assert.Empty(_context.Database.SqlQuery<string>("SELECT car_brand FROM Car_brand WHERE id = {0}", brand.id).ToList());
+        }
+    }
+}

@@ -67,18 +67,8 @@ namespace MySql.Data.EntityFramework
         {
             switch (kind)
             {
-                case PrimitiveTypeKind.Boolean: return DbType.Boolean;
-                case PrimitiveTypeKind.Byte: return DbType.Byte;
-                case PrimitiveTypeKind.SByte: return DbType.SByte;
-                case PrimitiveTypeKind.Int16: return DbType.Int16;
                 case PrimitiveTypeKind.Int32: return DbType.Int32;
-                case PrimitiveTypeKind.Int64: return DbType.Int64;
-                case PrimitiveTypeKind.Decimal: return DbType.Decimal;
-                case PrimitiveTypeKind.Double: return DbType.Double;
-                case PrimitiveTypeKind.Single: return DbType.Single;
                 case PrimitiveTypeKind.DateTime: return DbType.DateTime;
-                case PrimitiveTypeKind.Guid: return DbType.Guid;
-                case PrimitiveTypeKind.Binary: return DbType.Binary;
                 case PrimitiveTypeKind.String: return DbType.String;
                 default: throw new NotSupportedException("parameter type " + kind);
             }

@@ -51,8 +51,8 @@ namespace MySql.Data.EntityFramework
         /// <summary>One SELECT statement under construction; Row says how its current row is read.</summary>
         private class Select
         {
-            public string From, Where, GroupBy, OrderBy, Limit;
-            public bool Distinct, Grouped, Join;
+            public string From, Where, GroupBy, Limit;
+            public bool Distinct, Grouped;
             public Sym Row;
             public TypeUsage Type;
         }
@@ -172,54 +172,16 @@ namespace MySql.Data.EntityFramework
                         s.Limit = Sql(limit.Limit);
                         return s;
                     }
-                case DbExpressionKind.Sort:
-                    {
-                        var sort = (DbSortExpression)e;
-                        Select s = Input(sort.Input, x => x.Limit != null || x.Distinct);
-                        s.OrderBy = string.Join(", ", sort.SortOrder.Select(k => Sql(k.Expression) + (k.Ascending ? " ASC" : " DESC")));
-                        return s;
-                    }
                 case DbExpressionKind.Distinct:
                     {
                         Select s = Relational(((DbDistinctExpression)e).Argument);
-                        if (s.Limit != null || s.OrderBy != null)
+                        if (s.Limit != null)
                             s = Wrap(s);
                         s.Distinct = true;
                         return s;
                     }
                 case DbExpressionKind.GroupBy:
                     return GroupBy((DbGroupByExpression)e);
-                case DbExpressionKind.InnerJoin:
-                case DbExpressionKind.LeftOuterJoin:
-                    {
-                        var join = (DbJoinExpression)e;
-                        var left = FromItem(join.Left);
-                        var right = FromItem(join.Right);
-                        string kind = e.ExpressionKind == DbExpressionKind.InnerJoin ? " INNER JOIN " : " LEFT OUTER JOIN ";
-                        return new Select
-                        {
-                            From = left + kind + right + " ON " + Sql(join.JoinCondition),
-                            Join = true,
-                            Row = Sym.Row(new Dictionary<string, Sym> { { join.Left.VariableName, scope[join.Left.VariableName] }, { join.Right.VariableName, scope[join.Right.VariableName] } })
-                        };
-                    }
-                case DbExpressionKind.CrossJoin:
-                    {
-                        var join = (DbCrossJoinExpression)e;
-                        string from = string.Join(" CROSS JOIN ", join.Inputs.Select(FromItem).ToList());
-                        return new Select { From = from, Join = true, Row = Sym.Row(join.Inputs.ToDictionary(i => i.VariableName, i => scope[i.VariableName])) };
-                    }
-                case DbExpressionKind.NewInstance:
-                    {
-                        // A single-row table such as EF's SingleRowTable: SELECT <value>.
-                        var rows = ((DbNewInstanceExpression)e).Arguments;
-                        if (rows.Count != 1)
-                            break;
-                        Select one = new Select { Row = Expr(rows[0]), Type = rows[0].ResultType };
-                        string alias = NewAlias();
-                        var columns = Columns(one.Row, one.Type, false);
-                        return new Select { From = "(" + Text(one, columns) + ") AS " + Quote(alias), Row = Rebuild(one.Type, alias, columns.Keys.GetEnumerator()) };
-                    }
             }
             throw new NotSupportedException("query node " + e.ExpressionKind);
         }
@@ -241,7 +203,7 @@ namespace MySql.Data.EntityFramework
 
         private Select GroupBy(DbGroupByExpression group)
         {
-            Select s = Input(group.Input.Expression, group.Input.VariableName, x => x.Limit != null || x.Grouped || x.Distinct || x.OrderBy != null);
+            Select s = Input(group.Input.Expression, group.Input.VariableName, x => x.Limit != null || x.Grouped || x.Distinct);
             scope[group.Input.GroupVariableName] = s.Row;
             var properties = ((RowType)ElementType(group.ResultType).EdmType).Properties;
             var fields = new Dictionary<string, Sym>();
@@ -267,22 +229,10 @@ namespace MySql.Data.EntityFramework
                 case "Count":
                 case "BigCount": name = "COUNT"; break;
                 case "Max": name = "MAX"; break;
-                case "Min": name = "MIN"; break;
                 case "Sum": name = "SUM"; break;
-                case "Avg": name = "AVG"; break;
                 default: throw new NotSupportedException("aggregate " + function.Function.Name);
             }
             return name + "(" + (function.Distinct ? "DISTINCT " : "") + Sql(function.Arguments[0]) + ")";
-        }
-
-        /// <summary>A join operand: a plain table or join stays in the FROM clause, anything else becomes a derived table.</summary>
-        private string FromItem(DbExpressionBinding binding)
-        {
-            Select s = Relational(binding.Expression);
-            if (s.Where != null || s.Limit != null || s.Grouped || s.Distinct || s.OrderBy != null)
-                s = Wrap(s);
-            scope[binding.VariableName] = s.Row;
-            return s.Join ? "(" + s.From + ")" : s.From;
         }
 
         /// <summary>Turns a statement into a derived table whose columns carry its current row.</summary>
@@ -330,24 +280,14 @@ namespace MySql.Data.EntityFramework
 
         private static string Text(Select s, Dictionary<string, string> columns)
         {
-            string sql = "SELECT " + (s.Distinct ? "DISTINCT " : "") + string.Join(", ", columns.Select(c => c.Value + " AS " + Quote(c.Key)));
-            if (s.From != null)
-                sql += " FROM " + s.From;
+            string sql = "SELECT " + (s.Distinct ? "DISTINCT " : "") + string.Join(", ", columns.Select(c => c.Value + " AS " + Quote(c.Key))) + " FROM " + s.From;
             if (s.Where != null)
                 sql += " WHERE " + s.Where;
             if (s.Grouped && s.GroupBy != "")
                 sql += " GROUP BY " + s.GroupBy;
-            if (s.OrderBy != null)
-                sql += " ORDER BY " + s.OrderBy;
             if (s.Limit != null)
                 sql += " LIMIT " + s.Limit;
             return sql;
-        }
-
-        private string Subquery(DbExpression e)
-        {
-            Select s = Relational(e);
-            return "(" + Text(s, Columns(s.Row, s.Type, false)) + ")";
         }
 
         // ---- scalar expressions ----
@@ -435,15 +375,6 @@ namespace MySql.Data.EntityFramework
                             fields[row.Properties[i].Name] = Expr(instance.Arguments[i]);
                         return Sym.Row(fields);
                     }
-                case DbExpressionKind.Element:
-                    return new Sym(Subquery(((DbElementExpression)e).Argument));
-                case DbExpressionKind.IsEmpty:
-                    return new Sym("(NOT EXISTS " + Subquery(((DbIsEmptyExpression)e).Argument) + ")");
-                case DbExpressionKind.In:
-                    {
-                        var in_ = (DbInExpression)e;
-                        return new Sym("(" + Sql(in_.Item) + " IN (" + string.Join(", ", in_.List.Select(Sql)) + "))");
-                    }
             }
             throw new NotSupportedException("expression node " + e.ExpressionKind);
         }
@@ -452,15 +383,7 @@ namespace MySql.Data.EntityFramework
         {
             switch (((PrimitiveType)type.EdmType).PrimitiveTypeKind)
             {
-                case PrimitiveTypeKind.Boolean:
-                case PrimitiveTypeKind.Byte:
-                case PrimitiveTypeKind.SByte:
-                case PrimitiveTypeKind.Int16:
-                case PrimitiveTypeKind.Int32:
-                case PrimitiveTypeKind.Int64: return "SIGNED";
-                case PrimitiveTypeKind.Decimal: return "DECIMAL(65, 30)";
-                case PrimitiveTypeKind.Double:
-                case PrimitiveTypeKind.Single: return "DOUBLE";
+                case PrimitiveTypeKind.Int32: return "SIGNED";
                 case PrimitiveTypeKind.String: return "CHAR";
                 case PrimitiveTypeKind.DateTime: return "DATETIME";
                 default: throw new NotSupportedException("cast to " + type.EdmType.Name);

@@ -49,20 +49,6 @@ namespace MySql.Data.EntityFramework
             return new MySqlProviderManifest();
         }
 
-        protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
-        {
-            MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(connection.ConnectionString);
-            string database = builder.Database;
-            builder.Database = "";
-            using (MySqlConnection server = new MySqlConnection(builder.ConnectionString))
-            using (MySqlCommand command = new MySqlCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.SCHEMATA WHERE SCHEMA_NAME = @name", server))
-            {
-                command.Parameters.AddWithValue("@name", database);
-                server.Open();
-                return Convert.ToInt32(command.ExecuteScalar()) > 0;
-            }
-        }
-
         internal static DbType DbTypeOf(PrimitiveTypeKind kind)
         {
             switch (kind)

@@ -80,9 +80,7 @@ namespace WpfApp1.Tests
         public void btn_add_car_brand_Click_saves_an_edited_row()
         {
             var _context = DBEntities.GetContext();
-            var brand = new Car_brand { car_brand = "Brand" + TestData.Unique() };
-            _context.Car_brand.Add(brand);
-            _context.SaveChanges();
+            var brand = TestData.Brand();
             int ID = brand.id;
             string edited = "Edited" + TestData.Unique();
 
@@ -99,9 +97,7 @@ namespace WpfApp1.Tests
         public void btn_delete_Click_removes_the_row()
         {
             var _context = DBEntities.GetContext();
-            var brand = new Car_brand { car_brand = "Brand" + TestData.Unique() };
-            _context.Car_brand.Add(brand);
-            _context.SaveChanges();
+            var brand = TestData.Brand();
 
             Assert.ThrowsAny<Exception>(() => _context.Car_brand.SqlQuery($"DELETE FROM {"Car_brand"} WHERE id={brand.id}").First());
             Assert.Empty(_context.Database.SqlQuery<string>("SELECT car_brand FROM Car_brand WHERE id = {0}", brand.id).ToList());

@@ -1,5 +1,4 @@
 using System.Linq;
-using WpfApp1;
 using Xunit;
 
 namespace WpfApp1.Tests

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Xunit;
 
 // Every test works on the one context of DBEntities.GetContext(), as the pages do.
@@ -15,6 +14,16 @@ namespace WpfApp1.Tests
         public static string Unique()
         {
             return (DateTime.Now.Ticks % 10000000000).ToString("D10") + (counter++ % 10);
+        }
+
+        /// <summary>A car brand with a name of its own.</summary>
+        public static Car_brand Brand()
+        {
+            var _context = DBEntities.GetContext();
+            var brand = new Car_brand { car_brand = "Brand" + Unique() };
+            _context.Car_brand.Add(brand);
+            _context.SaveChanges();
+            return brand;
         }
 
         /// <summary>A client with a vehicle of the given model.</summary>

@@ -49,7 +49,7 @@ namespace MySql.Data.EntityFramework
             return new MySqlProviderManifest();
         }
 
-        internal static DbType DbTypeOf(PrimitiveTypeKind kind)
+        private static DbType DbTypeOf(PrimitiveTypeKind kind)
         {
             switch (kind)
             {

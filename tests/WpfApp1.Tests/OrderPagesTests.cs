@@ -57,10 +57,10 @@ namespace WpfApp1.Tests
                 _context.Vehicle.Where(veh => veh.VIN == tb_VIN).Select(veh => veh.id).FirstOrDefault(),
                 rnd.Next(2, max),
                 1,
-                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds),
-                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds),
-                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds),
-                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds)));
+                DateTime.Now,
+                DateTime.Now,
+                DateTime.Now,
+                DateTime.Now));
             foreach (var row in new[] { Tuple.Create("Масло моторное 5W-30", 2), Tuple.Create("Колодки тормозные", 1) })
             {
                 int cons_id = _context.Consumables.Where(cons => cons.consumable == row.Item1).Select(cons => cons.id).FirstOrDefault();
@@ -71,18 +71,19 @@ namespace WpfApp1.Tests
             int id = _context.Order.Select(orde => orde.id).Max();
             Assert.Equal(vehicle.id, _context.Order.Where(order => order.id == id).Select(order => order.vechicle).FirstOrDefault());
             Assert.Equal(1, _context.Order.Where(order => order.id == id).Select(order => order.status).FirstOrDefault());
+            Assert.InRange(_context.Order.Where(order => order.id == id).Select(order => order.request_date).FirstOrDefault(), DateTime.Now.AddMinutes(-5), DateTime.Now);
             var rows = fill_print_pagt(id);
             Assert.Equal(new Dictionary<string, int> { { "Замена масла", 1500 + 2500 * 2 }, { "Замена колодок", 1000 + 1200 } }, rows);
             Assert.Equal(8700, rows.Values.Sum());
         }
 
-        /// <summary>EditOrderPage: Button_Click's lookups, btn_Service_Click's lists, btn_del_Click's DELETEs.</summary>
+        /// <summary>EditOrderPage: Button_Click's lookups, btn_Service_Click's lists, btn_Save_Click's rewrite of the order (brake pads twice), btn_del_Click's DELETEs.</summary>
         [Fact]
-        public void EditOrderPage_finds_the_order_lists_its_services_and_deletes_it()
+        public void EditOrderPage_finds_the_order_lists_its_services_saves_it_under_its_number_and_deletes_it()
         {
             var _context = DBEntities.GetContext();
-            var own = TestData.Vehicle(2);
-            int order_id = TestData.Order(own.id, 2, 1, DateTime.Now, DateTime.Now, 4, 4, 5).id;
+            var own = TestData.Vehicle(1);
+            int order_id = TestData.Order(own.id, 2, 1, DateTime.Now, DateTime.Now, 1, 1, 2).id;
 
             int vechicle_id = _context.Order.Where(order => order.id == order_id).Select(order => order.vechicle).FirstOrDefault();
             int client_id = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.client).FirstOrDefault().Value;
@@ -95,8 +96,18 @@ namespace WpfApp1.Tests
 
             List<int?> wk_list = _context.Works.Where(work => work.id_order == order_id).Select(work => work.id_service).ToList();
             List<int> services_ids = _context.Services.Where(serv => serv.car_model == model_index).Select(serv => (int)serv.id).ToList();
-            Assert.Equal(new[] { 4, 5 }, services_ids.Where(item => wk_list.Contains(item)));
+            Assert.Equal(new[] { 1, 2 }, services_ids.Where(item => wk_list.Contains(item)));
             Assert.Equal(3, wk_list.Count);
+
+            _context.Database.ExecuteSqlCommand($"DELETE FROM `Works` WHERE id_order={order_id}");
+            _context.Database.ExecuteSqlCommand($"DELETE FROM `Order` WHERE id={order_id}");
+            int max_worker = _context.Workers.Max(worker => (int)worker.id);
+            _context.Database.ExecuteSqlCommand($"INSERT INTO `Order` (id, vechicle, worker, `status`, repair_start_date, repair_completion_date, request_date, transfer_date) " +
+                $"VALUES({order_id}, {_context.Vehicle.Where(vehicle => vehicle.VIN == own.VIN).Select(vehicle => vehicle.id).FirstOrDefault()}, {new Random().Next(2, max_worker)}, {1}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
+            int cons_id = _context.Consumables.Where(cons => cons.consumable == "Колодки тормозные").Select(cons => cons.id).FirstOrDefault();
+            for (int i = 0; i < 2; i++)
+                _context.Database.ExecuteSqlCommand($"INSERT INTO Works (id_order, id_service) VALUES({order_id}, {_context.Services.Where(serv => serv.car_model == model_index && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault()})");
+            Assert.Equal(new Dictionary<string, int> { { "Замена колодок", 1000 + 1200 * 2 } }, fill_print_pagt(order_id));
 
             _context.Database.ExecuteSqlCommand($"DELETE FROM `Works` WHERE id_order={order_id}");
             _context.Database.ExecuteSqlCommand($"DELETE FROM `Order` WHERE id={order_id}");

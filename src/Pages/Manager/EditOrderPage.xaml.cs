@@ -595,8 +595,10 @@ namespace WpfApp1.Pages.Manager
                             // Worker ids range up to the largest id in the table. Random.Next
                             // excludes its upper bound.
                             int max_worker = _context.Workers.Max(worker => (int)worker.id);
-                            _context.Database.ExecuteSqlCommand($"INSERT INTO `Order` (vechicle, worker, `status`, repair_start_date, repair_completion_date, request_date, transfer_date) " +
-                        $"VALUES({_context.Vehicle.Where(vehicle => vehicle.VIN == tb_5.Text).Select(vehicle => vehicle.id).FirstOrDefault()}, {worker_r.Next(2, max_worker)}, {1}, '{DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds):yyyy-MM-dd HH:mm:ss}', '{DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds):yyyy-MM-dd HH:mm:ss}', '{DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds):yyyy-MM-dd HH:mm:ss}', '{DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds):yyyy-MM-dd HH:mm:ss}')");
+                            // The order is written again under its own number, so its act and
+                            // the number on it stay valid.
+                            _context.Database.ExecuteSqlCommand($"INSERT INTO `Order` (id, vechicle, worker, `status`, repair_start_date, repair_completion_date, request_date, transfer_date) " +
+                        $"VALUES({order_id}, {_context.Vehicle.Where(vehicle => vehicle.VIN == tb_5.Text).Select(vehicle => vehicle.id).FirstOrDefault()}, {worker_r.Next(2, max_worker)}, {1}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
                             // For each row, one Works row is inserted per unit of quantity. The
                             // service is found from the car model and the chosen consumable, not
                             // from the service name.
@@ -611,9 +613,7 @@ namespace WpfApp1.Pages.Manager
                                 int cons_id = _context.Consumables.Where(cons => cons.consumable == combo_temp.SelectedItem.ToString()).Select(cons => cons.id).FirstOrDefault();
                                 for (int i = 0; i < Convert.ToInt32(chip_temp.Content); i++)
                                 {
-                                    // The order just inserted is taken to be the one with the
-                                    // largest id.
-                                    _context.Database.ExecuteSqlCommand($"INSERT INTO Works (id_order, id_service) VALUES({_context.Order.Max(p => (int)p.id)}, {_context.Services.Where(serv => serv.car_model == cb_2.SelectedIndex + 1 && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault()})");
+                                    _context.Database.ExecuteSqlCommand($"INSERT INTO Works (id_order, id_service) VALUES({order_id}, {_context.Services.Where(serv => serv.car_model == cb_2.SelectedIndex + 1 && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault()})");
                                 }
                             }
                             MessageBox.Show("Заказ изменен");

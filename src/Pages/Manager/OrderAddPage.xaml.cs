@@ -387,10 +387,10 @@ namespace WpfApp1.Pages.Manager
                                 _context.Vehicle.Where(veh => veh.VIN == tb_VIN.Text).Select(veh => veh.id).FirstOrDefault(),
                                 rnd.Next(2, max),
                                 1,
-                                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds),
-                                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds),
-                                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds),
-                                DateTime.Now.AddSeconds(DateTime.Now.TimeOfDay.TotalSeconds)));
+                                DateTime.Now,
+                                DateTime.Now,
+                                DateTime.Now,
+                                DateTime.Now));
 
 
                             foreach (var item in items_control.Items)

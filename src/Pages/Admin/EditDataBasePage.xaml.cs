@@ -1103,8 +1103,9 @@ namespace WpfApp1.Pages.Admin
                 {
                     // GROUP BY leaves each distinct value once. Example: brands Audi, Audi and BMW
                     // give two checkboxes. The column name is concatenated from
-                    // return_category_en, and a null result breaks the query.
-                    List<string> filtr = _context.Database.SqlQuery<string>("SELECT " + return_category_en(cb_category.SelectedItem.ToString()) + " FROM `" + return_en_table() + "` GROUP BY `" + return_category_en(cb_category.SelectedItem.ToString()) + "`").ToList();
+                    // return_category_en, and a null result breaks the query. Each value comes as
+                    // MySQL's own text, so a date compares with its column in filtr_generate.
+                    List<string> filtr = _context.Database.SqlQuery<string>("SELECT CAST(`" + return_category_en(cb_category.SelectedItem.ToString()) + "` AS CHAR) FROM `" + return_en_table() + "` GROUP BY `" + return_category_en(cb_category.SelectedItem.ToString()) + "`").ToList();
                     for (int i = 0; i < filtr.Count; i++)
                     {
                         CheckBox chb = new CheckBox();
@@ -1537,8 +1538,8 @@ namespace WpfApp1.Pages.Admin
                             status = cb_status.SelectedIndex + 1,
                             repair_start_date = Convert.ToDateTime(dp_request_date.SelectedDate.Value.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds)),
                             repair_completion_date = Convert.ToDateTime(dp_repair_completion_date.SelectedDate.Value.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds)),
-                            request_date = dtr.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds),
-                            transfer_date = dtr.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds),
+                            request_date = dtr,
+                            transfer_date = dtr,
                         };
                         _context.Order.Add(isr);
                         _context.SaveChangesAsync();
@@ -1563,8 +1564,8 @@ namespace WpfApp1.Pages.Admin
                             isr.status = cb_status.SelectedIndex + 1;
                             isr.repair_start_date = Convert.ToDateTime(dp_request_date.SelectedDate.Value.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds));
                             isr.repair_completion_date = Convert.ToDateTime(dp_repair_completion_date.SelectedDate.Value.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds));
-                            isr.request_date = dtr.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds);
-                            isr.transfer_date = dtr.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds);
+                            isr.request_date = dtr;
+                            isr.transfer_date = dtr;
 
                         _context.SaveChangesAsync();
                     }
@@ -2388,9 +2389,10 @@ namespace WpfApp1.Pages.Admin
                             cb_vechicle.SelectedIndex = order.vechicle - 1;
                             cb_worker.SelectedIndex = Convert.ToInt32(order.worker) - 1;
                             cb_status.SelectedIndex = Convert.ToInt32(order.status) - 1;
-                            // Each picker is filled from the column that Save writes it to.
-                            dp_request_date.SelectedDate = Convert.ToDateTime(order.repair_start_date);
-                            dp_repair_completion_date.SelectedDate = Convert.ToDateTime(order.repair_completion_date);
+                            // Each picker is filled with the day of the column that Save writes it to; Save adds
+                            // the time of day.
+                            dp_request_date.SelectedDate = Convert.ToDateTime(order.repair_start_date).Date;
+                            dp_repair_completion_date.SelectedDate = Convert.ToDateTime(order.repair_completion_date).Date;
                             break;
                         case "Rols":
                             WindowBlack.Visibility = Visibility.Visible;

@@ -6,7 +6,7 @@ namespace WpfApp1.Tests
 {
     public class AddProfilePageTests
     {
-        /// <summary>AddProfilePage.Confirm_Click for a manager (cb_role index 1), then the login of MainWindow.bh.</summary>
+        /// <summary>AddProfilePage.Confirm_Click for a manager (cb_role index 1), then the login of MainWindow.bh on the same context.</summary>
         [Fact]
         public void Confirm_Click_stores_a_profile_that_logs_in_with_its_role()
         {
@@ -18,6 +18,7 @@ namespace WpfApp1.Tests
                 login = Encruption.hashString(login),
                 password = Encruption.hashString("secret"),
                 role = SelectedIndex + 1,
+                Rols = _context.Rols.Where(rol => rol.id == SelectedIndex + 1).FirstOrDefault(),
             };
             _context.Users.Add(users);
             _context.SaveChanges();
@@ -36,9 +37,6 @@ namespace WpfApp1.Tests
             _context.SaveChanges();
 
             Assert.Equal(users.id, worker.user_id);
-            // Logged in on a new start of the program: on the same context the query returns the
-            // tracked Users object made with new, which has no lazy-loaded Rols.
-            _context = new DBEntities();
             string user_name = Encruption.hashString(login);
             string user_password = Encruption.hashString("secret");
             Users user = _context.Users.Where(obj => obj.login == user_name && obj.password == user_password).FirstOrDefault();

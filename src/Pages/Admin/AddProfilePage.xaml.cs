@@ -100,6 +100,7 @@ namespace WpfApp1.Pages.Admin
                             login = Encruption.hashString(tb_login.Text),
                             password = Encruption.hashString(tb_password.Password),
                             role = cb_role.SelectedIndex + 1,
+                            Rols = _context.Rols.Where(rol => rol.id == cb_role.SelectedIndex + 1).FirstOrDefault(),
                         };
                         _context.Users.Add(users);
                         _context.SaveChanges();

@@ -58,7 +58,7 @@ namespace WpfApp1.Tests
             var numeric = _context.Car_model.SqlQuery("SELECT * FROM `Car_model` WHERE (`id` LIKE '%a%' OR `car_brand` LIKE '%a%' OR `car_model` LIKE '%a%' OR `year_of_release` LIKE '%a%') AND (`year_of_release` = 2019 OR `year_of_release` = 2020)").ToList();
             Assert.Equal(new[] { "Granta", "Vesta" }, numeric.Select(m => m.car_Model).OrderBy(m => m));
 
-            List<string> filtr = _context.Database.SqlQuery<string>("SELECT CAST(`" + "request_date" + "` AS CHAR) FROM `" + "Order" + "` GROUP BY `" + "request_date" + "`").ToList();
+            List<string> filtr = _context.Database.SqlQuery<string>("SELECT CAST(`request_date` AS CHAR) FROM `Order` GROUP BY `request_date`").ToList();
             var date = _context.Order.SqlQuery($"SELECT * FROM `Order` WHERE (`request_date` = '{filtr.First(value => value.StartsWith("2026-03-01"))}')").ToList();
             Assert.Equal(new[] { 1 }, date.Select(o => o.id));
         }
@@ -74,7 +74,6 @@ namespace WpfApp1.Tests
             DateTime? dp_request_date = Convert.ToDateTime(order.repair_start_date).Date;
             DateTime? dp_repair_completion_date = Convert.ToDateTime(order.repair_completion_date).Date;
 
-            DateTime before = DateTime.Now;
             DateTime dtr = System.DateTime.Now;
             Order isr = _context.Order.Where(work => work.id == ID).Select(work => work).FirstOrDefault();
             isr.status = 2;
@@ -85,8 +84,8 @@ namespace WpfApp1.Tests
             _context.SaveChangesAsync();
 
             DateTime after = DateTime.Now;
-            Assert.InRange(_context.Order.Where(o => o.id == ID).Select(o => o.repair_start_date).FirstOrDefault(), day.Add(before.TimeOfDay).AddSeconds(-1), day.Add(after.TimeOfDay).AddSeconds(1));
-            Assert.InRange(_context.Order.Where(o => o.id == ID).Select(o => o.repair_completion_date).FirstOrDefault(), day.AddDays(1).Add(before.TimeOfDay).AddSeconds(-1), day.AddDays(1).Add(after.TimeOfDay).AddSeconds(1));
+            Assert.InRange(_context.Order.Where(o => o.id == ID).Select(o => o.repair_start_date).FirstOrDefault(), day.Add(dtr.TimeOfDay).AddSeconds(-1), day.Add(after.TimeOfDay).AddSeconds(1));
+            Assert.InRange(_context.Order.Where(o => o.id == ID).Select(o => o.repair_completion_date).FirstOrDefault(), day.AddDays(1).Add(dtr.TimeOfDay).AddSeconds(-1), day.AddDays(1).Add(after.TimeOfDay).AddSeconds(1));
         }
 
         /// <summary>btn_add_car_brand_Click: Add, a SaveChangesAsync that is not awaited, then DataGridFill's query.</summary>

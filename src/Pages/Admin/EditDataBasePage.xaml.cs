@@ -2389,8 +2389,8 @@ namespace WpfApp1.Pages.Admin
                             cb_vechicle.SelectedIndex = order.vechicle - 1;
                             cb_worker.SelectedIndex = Convert.ToInt32(order.worker) - 1;
                             cb_status.SelectedIndex = Convert.ToInt32(order.status) - 1;
-                            // Each picker is filled with the day of the column that Save writes it to; Save adds
-                            // the time of day.
+                            // Each picker is filled with the day of the column that Save writes it
+                            // to; Save adds the time of day.
                             dp_request_date.SelectedDate = Convert.ToDateTime(order.repair_start_date).Date;
                             dp_repair_completion_date.SelectedDate = Convert.ToDateTime(order.repair_completion_date).Date;
                             break;

@@ -66,6 +66,7 @@ namespace WpfApp1
             backgroundWorker.RunWorkerCompleted += (object o, RunWorkerCompletedEventArgs ea) =>
             {
                 this.Dispatcher.Invoke(() => BusyIndicator.Visibility = Visibility.Hidden);
+                if (ea.Error != null) MessageBox.Show(ea.Error.Message);
             };
 
             backgroundWorker.RunWorkerAsync();

@@ -19,7 +19,7 @@ namespace WpfApp1.Pages.Admin
         {
             InitializeComponent();
             // The insertion order decides the stored role value: SelectedIndex 0, 1, 2 is stored as
-            // role 1, 2, 3. With no selection the role is 0.
+            // role 1, 2, 3. Confirm_Click requires a selection.
             cb_role.Items.Add("Администратор");
             cb_role.Items.Add("Менеджер");
             cb_role.Items.Add("Механик");
@@ -91,7 +91,7 @@ namespace WpfApp1.Pages.Admin
         {
             try
             {
-                if (tb_adress.Text != "" && tb_confirm_password.Password != "" && tb_login.Text != "" && tb_password.Password != "" && tb_post.Text != "" && tb_phone_number.Text != "" && tb_patronumic.Text != "" && tb_name.Text != "" && tb_surname.Text != "")
+                if (tb_adress.Text != "" && tb_confirm_password.Password != "" && tb_login.Text != "" && tb_password.Password != "" && tb_post.Text != "" && tb_phone_number.Text != "" && tb_patronumic.Text != "" && tb_name.Text != "" && tb_surname.Text != "" && cb_role.SelectedItem != null)
                 {
                     if (tb_password.Password == tb_confirm_password.Password)
                     {

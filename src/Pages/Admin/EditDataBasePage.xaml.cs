@@ -22,7 +22,7 @@ namespace WpfApp1.Pages.Admin
         /// </summary>
         private DBEntities _context = DBEntities.GetContext();
         /// <summary>
-        /// True only between a click on "Изменить" and the next Save click on any form. Every Save
+        /// True only between a click on "Изменить" and the next Add or Save click. Every Save
         /// handler reads it to choose between inserting a new row and updating the row whose id is
         /// shown in the form's chip. Every Save handler also clears it, whichever branch ran.
         /// </summary>
@@ -1131,16 +1131,18 @@ namespace WpfApp1.Pages.Admin
         {
             try
             {
+                // An edit form closed with Cancel leaves the flag set, so Add clears it.
+                isEdit = false;
                 if (cb_table.SelectedItem != null)
                 {
                     if (cb_table.SelectedIndex == 0)
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasCar_Brand.Visibility = Visibility.Visible;
-                        // The chip shows MAX(id) + 1. Example: with ids up to 7 it shows 8. The
-                        // value is only displayed. The insert does not set id, so the database
+                        // The chip shows MAX(id) + 1. Example: with ids up to 7 it shows 8, and
+                        // an empty table (MAX is NULL) shows 1. The value is only displayed. The insert does not set id, so the database
                         // assigns the real one.
-                        string last_id= _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Car_brand").First().ToString();
+                        string last_id= _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Car_brand").First();
                         IDCar_Brand.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                     }
                     else if (cb_table.SelectedIndex == 1)
@@ -1151,28 +1153,28 @@ namespace WpfApp1.Pages.Admin
                         // brand key, so the third row in the list is saved as key 3.
                         List<string> cb_base = _context.Database.SqlQuery<string>("SELECT car_brand FROM Car_brand").ToList();
                         cb_car_brand.ItemsSource = cb_base;     
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Car_model").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Car_model").First();
                         IDCar_model.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                     }
                     else if (cb_table.SelectedIndex == 2)
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasClient.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Client").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Client").First();
                         IDClient.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                     }
                     else if (cb_table.SelectedIndex == 3)
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasConsumables.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Consumables").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Consumables").First();
                         IDConsumables.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                     }
                     else if (cb_table.SelectedIndex == 4)
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasOrder.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM `Order`").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM `Order`").First();
                         IDOrder.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                         // The vehicle list holds state numbers, and the order Save looks up the
                         // vehicle id by that number. The worker and status lists are stored by
@@ -1189,14 +1191,14 @@ namespace WpfApp1.Pages.Admin
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasRols.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Rols").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Rols").First();
                         IDRols.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                     }
                     else if (cb_table.SelectedIndex == 6)
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasServices.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Services").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Services").First();
                         IDServices.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                         // Both Services lists are stored by position, as SelectedIndex + 1.
                         List<string> cb_base=_context.Database.SqlQuery<string>("SELECT consumable FROM Consumables").ToList();
@@ -1208,14 +1210,14 @@ namespace WpfApp1.Pages.Admin
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasStatus.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Status").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Status").First();
                         IDStatus.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                     }
                     else if (cb_table.SelectedIndex == 8)
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasUsers.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Users").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Users").First();
                         IDUsers.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                         List<string> cb_base = _context.Database.SqlQuery<string>("SELECT role FROM Rols").ToList();
                         cb_role.ItemsSource = cb_base;
@@ -1224,7 +1226,7 @@ namespace WpfApp1.Pages.Admin
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasVehicle.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Vehicle").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Vehicle").First();
                         IDVehicle.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                         // Clients are listed by phone number and models by name. Both are saved by
                         // position, as SelectedIndex + 1.
@@ -1238,10 +1240,10 @@ namespace WpfApp1.Pages.Admin
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasWork.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Works").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Works").First();
                         IDWork.Icon = (Convert.ToInt32(last_id) + 1).ToString();
-                        // The order and service id lists are stored by position, as SelectedIndex
-                        // + 1, not by the id text shown.
+                        // The order and service id lists hold the ids as text, and Save stores the
+                        // id shown.
                         List<string> cb_base= _context.Database.SqlQuery<string>("SELECT id FROM `Order`").ToList();
                         cb_id_order.ItemsSource = cb_base;
                         cb_base = _context.Database.SqlQuery<string>("SELECT id FROM Services").ToList();
@@ -1252,9 +1254,9 @@ namespace WpfApp1.Pages.Admin
                     {
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasWorkers.Visibility = Visibility.Visible;
-                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Workers").First().ToString();
+                        string last_id = _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Workers").First();
                         IDWorkers.Icon = (Convert.ToInt32(last_id) + 1).ToString();
-                        // User ids are listed as text and saved by position, as SelectedIndex + 1.
+                        // User ids are listed as text and saved as the id shown.
                         List<string> cb_base = _context.Database.SqlQuery<string>("SELECT id FROM Users").ToList();
                         cb_user_id.ItemsSource=cb_base;
 
@@ -1292,7 +1294,7 @@ namespace WpfApp1.Pages.Admin
                             car_brand = tb_car_brand.Text,
                         };
                         _context.Car_brand.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1308,7 +1310,7 @@ namespace WpfApp1.Pages.Admin
                             _context.Car_brand
                                 .Where(work => work.id == ID)
                                 .Select(work => work).FirstOrDefault().car_brand = tb_car_brand.Text;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1351,7 +1353,7 @@ namespace WpfApp1.Pages.Admin
                             year_of_release = Convert.ToInt32(tb_year_of_release.Text),
                         };
                         _context.Car_model.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1370,7 +1372,7 @@ namespace WpfApp1.Pages.Admin
                         edit.car_Brand = cb_car_brand.SelectedIndex + 1;
                         edit.car_Model = tb_car_model.Text;
                         edit.year_of_release = Convert.ToInt32(tb_year_of_release.Text);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1412,7 +1414,7 @@ namespace WpfApp1.Pages.Admin
                             phone_number = tb_phone_number.Text,
                         };
                         _context.Client.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1431,7 +1433,7 @@ namespace WpfApp1.Pages.Admin
                         edit.name = tb_name.Text;
                         edit.patronymic = tb_patronymic.Text;
                         edit.phone_number = tb_phone_number.Text;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1475,7 +1477,7 @@ namespace WpfApp1.Pages.Admin
                             consumable = tb_consumable.Text,
                         };
                         _context.Consumables.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1492,7 +1494,7 @@ namespace WpfApp1.Pages.Admin
                         edit.service = Convert.ToInt32(tb_service.Text);
                         edit.cost = Convert.ToInt32(tb_cost.Text);
                         edit.consumable = tb_consumable.Text;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1542,7 +1544,7 @@ namespace WpfApp1.Pages.Admin
                             transfer_date = dtr,
                         };
                         _context.Order.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1567,7 +1569,7 @@ namespace WpfApp1.Pages.Admin
                             isr.request_date = dtr;
                             isr.transfer_date = dtr;
 
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1611,7 +1613,7 @@ namespace WpfApp1.Pages.Admin
                             role= tb_role.Text,
                         };
                         _context.Rols.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1626,7 +1628,7 @@ namespace WpfApp1.Pages.Admin
                             .Where(work => work.id == ID)
                             .Select(work => work).FirstOrDefault();
                         edit.role =  tb_role.Text;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1667,7 +1669,7 @@ namespace WpfApp1.Pages.Admin
                             car_model = cb_car_model.SelectedIndex + 1,
                         };
                         _context.Services.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1686,7 +1688,7 @@ namespace WpfApp1.Pages.Admin
                         edit.consumable= cb_consumable.SelectedIndex + 1;
                         edit.cost= Convert.ToInt32(tb_Servicescost.Text);
                         edit.car_model= cb_car_model.SelectedIndex + 1;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1726,7 +1728,7 @@ namespace WpfApp1.Pages.Admin
                             status= tb_status.Text,
                         };
                         _context.Status.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1741,7 +1743,7 @@ namespace WpfApp1.Pages.Admin
                         .Where(work => work.id == ID)
                         .Select(work => work).FirstOrDefault();
                         edit.status = tb_status.Text;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1780,7 +1782,7 @@ namespace WpfApp1.Pages.Admin
                             role = cb_role.SelectedIndex+1,
                         };
                         _context.Users.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1795,10 +1797,11 @@ namespace WpfApp1.Pages.Admin
                         .Where(user => user.id == ID)
                         .Select(user => user).FirstOrDefault();
 
-                        edit.login=Encruption.hashString(tb_login.Text);
-                        edit.password=Encruption.hashString(tb_password.Text);
+                        // Text left as prefilled is the stored hash and is kept as it is.
+                        if (tb_login.Text != edit.login) edit.login=Encruption.hashString(tb_login.Text);
+                        if (tb_password.Text != edit.password) edit.password=Encruption.hashString(tb_password.Text);
                         edit.role= cb_role.SelectedIndex + 1;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1844,7 +1847,7 @@ namespace WpfApp1.Pages.Admin
                             body_number= tb_body_number.Text,
                         };
                         _context.Vehicle.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1864,7 +1867,7 @@ namespace WpfApp1.Pages.Admin
                         edit.mileage = Convert.ToInt32(tb_mileage.Text);
                         edit.VIN = tb_VIN.Text;
                         edit.body_number= tb_body_number.Text;
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1897,8 +1900,8 @@ namespace WpfApp1.Pages.Admin
             {
                 if (isEdit == false)
                 {
-                    // All six text fields and a user selection are required. user_id comes from
-                    // the list position.
+                    // All six text fields and a user selection are required. user_id is the id
+                    // shown in the list.
                     if (tb_Workers_surname.Text!="" && tb_Workers_name.Text != "" && tb_Workers_patronymic.Text != "" && tb_Workers_phone_number.Text != "" && tb_Workers_post.Text != "" && tb_Workers_address.Text != "" && cb_user_id.SelectedItem!=null)
                     {
                         WindowBlack.Visibility = Visibility.Hidden;
@@ -1911,10 +1914,10 @@ namespace WpfApp1.Pages.Admin
                             phone_number = tb_Workers_phone_number.Text,
                             post = tb_Workers_post.Text,
                             address = tb_Workers_address.Text,
-                            user_id = cb_user_id.SelectedIndex + 1,
+                            user_id = Convert.ToInt32(cb_user_id.SelectedItem),
                         };
                         _context.Workers.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1934,8 +1937,8 @@ namespace WpfApp1.Pages.Admin
                         edit.phone_number = tb_Workers_phone_number.Text;
                         edit.post = tb_Workers_post.Text;
                         edit.address = tb_Workers_address.Text;
-                        edit.user_id = cb_user_id.SelectedIndex + 1;
-                        _context.SaveChangesAsync();
+                        edit.user_id = Convert.ToInt32(cb_user_id.SelectedItem);
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1968,19 +1971,18 @@ namespace WpfApp1.Pages.Admin
             {
                 if (isEdit == false)
                 {
-                    // Both selections are required. Their positions, not their id text, become the
-                    // keys.
+                    // Both selections are required. The id text shown becomes the key.
                     if (cb_id_order.SelectedItem != null && cb_id_service.SelectedItem != null)
                     {
                         WindowBlack.Visibility = Visibility.Hidden;
                         CanvasWork.Visibility = Visibility.Hidden;
                         Work isr = new Work()
                         {
-                            id_order = cb_id_order.SelectedIndex + 1,
-                            id_service = cb_id_service.SelectedIndex + 1,
+                            id_order = Convert.ToInt32(cb_id_order.SelectedItem),
+                            id_service = Convert.ToInt32(cb_id_service.SelectedItem),
                         };
                         _context.Works.Add(isr);
-                        _context.SaveChangesAsync();
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -1994,9 +1996,9 @@ namespace WpfApp1.Pages.Admin
                         var edit = _context.Works
                         .Where(work => work.id == ID)
                         .Select(work => work).FirstOrDefault();
-                        edit.id_order = cb_id_order.SelectedIndex + 1;
-                        edit.id_service = cb_id_service.SelectedIndex + 1;
-                        _context.SaveChangesAsync();
+                        edit.id_order = Convert.ToInt32(cb_id_order.SelectedItem);
+                        edit.id_service = Convert.ToInt32(cb_id_service.SelectedItem);
+                        _context.SaveChanges();
                     }
                     else { MessageBox.Show("Не все данные заполнены"); }
                 }
@@ -2067,7 +2069,8 @@ namespace WpfApp1.Pages.Admin
 
         private void tb_VIN_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            if (char.IsDigit(e.Text, 0) == false)
+            // A VIN holds Latin letters and digits.
+            if (char.IsLetterOrDigit(e.Text, 0) == false)
             {
                 e.Handled = true;
             }
@@ -2325,7 +2328,7 @@ namespace WpfApp1.Pages.Admin
             try
             {
                 // The flag is set before anything is checked. If no table or no row is selected,
-                // it stays true until a later Save clears it.
+                // it stays true until a later Add or Save clears it.
                 isEdit = true;
                 if (cb_table.SelectedItem != null)
                 {
@@ -2429,8 +2432,8 @@ namespace WpfApp1.Pages.Admin
                             cb_role.ItemsSource = roles;
                             Users user = (Users)dgc.SelectedItem;
                             IDUsers.Icon = user.id;
-                            // The stored hashes are put into the text boxes, and Save hashes
-                            // whatever text is in them.
+                            // The stored hashes are put into the text boxes; Save hashes only the
+                            // text that differs from them.
                             tb_login.Text = user.login;
                             tb_password.Text = user.password;
                             cb_role.SelectedIndex = Convert.ToInt32(user.role) - 1;
@@ -2460,10 +2463,9 @@ namespace WpfApp1.Pages.Admin
                             cb_id_service.ItemsSource = work_base;
                             Work work = (Work)dgc.SelectedItem;
                             IDWork.Icon = work.id;
-                            // Key 5 selects the fifth id in the list, which matches the order id
-                            // only when the ids run 1, 2, 3 without gaps.
-                            cb_id_order.SelectedIndex = Convert.ToInt32(work.id_order) - 1;
-                            cb_id_service.SelectedIndex = Convert.ToInt32(work.id_service) - 1;
+                            // The lists hold the ids as text, so the stored ids select themselves.
+                            cb_id_order.SelectedItem = work.id_order.ToString();
+                            cb_id_service.SelectedItem = work.id_service.ToString();
                             break;
                         case "Workers":
                             WindowBlack.Visibility = Visibility.Visible;
@@ -2478,7 +2480,7 @@ namespace WpfApp1.Pages.Admin
                             tb_Workers_phone_number.Text = worker.phone_number;
                             tb_Workers_post.Text = worker.post;
                             tb_Workers_address.Text = worker.address;
-                            cb_user_id.SelectedIndex = Convert.ToInt32(worker.user_id) - 1;
+                            cb_user_id.SelectedItem = worker.user_id.ToString();
                             break;
                         default:
                             MessageBox.Show("Не указанна таблица");

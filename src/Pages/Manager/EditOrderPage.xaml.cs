@@ -575,7 +575,7 @@ namespace WpfApp1.Pages.Manager
                             client_upd.name = tb_2.Text;
                             client_upd.patronymic = tb_3.Text;
                             client_upd.phone_number = tb_4.Text;
-                            _context.SaveChangesAsync();
+                            _context.SaveChanges();
                             Vehicle vehicle_upd = _context.Vehicle.Where(work => work.id == vechicle_id).Select(work => work).FirstOrDefault();
                             // The client is looked up by phone number. If several clients share
                             // the number, the first one is linked to the vehicle.
@@ -586,7 +586,7 @@ namespace WpfApp1.Pages.Manager
                             vehicle_upd.mileage = Convert.ToInt32(tb_6.Text);
                             vehicle_upd.VIN = tb_5.Text;
                             vehicle_upd.body_number = tb_8.Text;
-                            _context.SaveChangesAsync();
+                            _context.SaveChanges();
                             // Works rows are removed before the Order row because they refer to it
                             // by id_order.
                             _context.Database.ExecuteSqlCommand($"DELETE FROM `Works` WHERE id_order={Convert.ToInt32(serach_textbox.Text)}");

@@ -359,7 +359,7 @@ namespace WpfApp1.Pages.Manager
 
                             _context.Client.Add(client);
 
-                            _context.SaveChangesAsync();
+                            _context.SaveChanges();
 
                             var vehicle = new Vehicle()
                             {
@@ -373,7 +373,7 @@ namespace WpfApp1.Pages.Manager
 
                             _context.Vehicle.Add(vehicle);
 
-                            _context.SaveChangesAsync();
+                            _context.SaveChanges();
 
                             Random rnd = new Random();
                             int max = _context.Workers.Max(worker => worker.id);

@@ -24,6 +24,11 @@ namespace WpfApp1.Pages.Manager
         /// Grand total of the last fill_print_pagt call. It is not set by the search button.
         /// </summary>
         int summa;
+        /// <summary>
+        /// The order number of the last search that showed an order. The act is printed for it,
+        /// whatever tb_serach holds by then.
+        /// </summary>
+        string order_number;
         public ConfirmOrderPage()
         {
             InitializeComponent();
@@ -44,16 +49,17 @@ namespace WpfApp1.Pages.Manager
 
         }
         /// <summary>
-        /// Rebuilds the service rows for the order number in tb_serach and, as a side effect,
+        /// Rebuilds the service rows for the order number of the last search and, as a side effect,
         /// stores their grand total in summa. pdf_generate reads summa only after calling this
         /// method.
         /// </summary>
         public List<result_of_work> fill_print_pagt()
         {
-            int id = Convert.ToInt32(tb_serach.Text);
+            int id = Convert.ToInt32(order_number);
 
             int status = _context.Order.Where(order => order.id == id).Select(order => order.status).FirstOrDefault();
             int vechicle_id = _context.Order.Where(order => order.id == id).Select(order => order.vechicle).FirstOrDefault();
+            int CarModel = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.car_model).FirstOrDefault();
             var OrderWork = _context.Order.Where(order => order.id == id).FirstOrDefault();
             int j = 0;
             List<result_of_work> result = new List<result_of_work>();
@@ -67,9 +73,9 @@ namespace WpfApp1.Pages.Manager
             {
                 result_of_work ioll = new result_of_work();
                 string temp = work_name[i];
-                int cons_id = _context.Services.Where(serv => serv.service == temp).Select(serv => serv.consumable).FirstOrDefault().Value;
+                int cons_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.consumable).FirstOrDefault().GetValueOrDefault();
                 int cb = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
-                int service_id = _context.Services.Where(serv => serv.service == temp).Select(serv => serv.id).FirstOrDefault();
+                int service_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.id).FirstOrDefault();
                 // The consumable count is the number of Works rows that link this order to this
                 // service, so the same service added twice counts as 2.
                 int count_ = _context.Works.Where(wk => wk.id_order == id && wk.id_service == service_id).Count();
@@ -149,9 +155,9 @@ namespace WpfApp1.Pages.Manager
                                 {
                                     result_of_work result_of_work = new result_of_work();
                                     string temp = work_name[i];
-                                    int cons_id = _context.Services.Where(serv => serv.service == temp).Select(serv => serv.consumable).FirstOrDefault().Value;
+                                    int cons_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.consumable).FirstOrDefault().GetValueOrDefault();
                                     int cb = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
-                                    int service_id = _context.Services.Where(serv => serv.service == temp).Select(serv => serv.id).FirstOrDefault();
+                                    int service_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.id).FirstOrDefault();
                                     int count_ = _context.Works.Where(wk => wk.id_order == id && wk.id_service == service_id).Count();
                                     string consumable_name = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.consumable).FirstOrDefault();
                                     result_of_work.number = i + 1;
@@ -171,6 +177,7 @@ namespace WpfApp1.Pages.Manager
                                 // Shows the total with the "руб" suffix. For example, a total of
                                 // 2100 is shown as "2100руб".
                                 CHIP_final_cost.Content = j.ToString() + "руб";
+                                order_number = tb_serach.Text;
                             }
                             else
                             {
@@ -197,11 +204,19 @@ namespace WpfApp1.Pages.Manager
         }
         /// <summary>
         /// The PDF reads the chip contents that Button_Click fills. A successful search must
-        /// therefore come first; otherwise the chip Content is null and ToString throws.
+        /// therefore come first; otherwise the chip Content is null, ToString throws and the
+        /// message is shown, as is a failure to save over a PDF still open in a viewer.
         /// </summary>
         private void Print_Click(object sender, RoutedEventArgs e)
         {
-            pdf_generate();
+            try
+            {
+                pdf_generate();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message.ToString());
+            }
         }
         /// <summary>
         /// Builds a two-section document: page one holds the client and vehicle data and the
@@ -284,13 +299,13 @@ namespace WpfApp1.Pages.Manager
             cellDatNum1.Format.Font.Color = Color.FromRgb(0, 0, 0);
             cellDatNum1.Format.Font.ApplyFont(FontName);
             cellDatNum1.AddParagraph("Номер заказа");
-            cellDatNum1.AddParagraph(tb_serach.Text);
+            cellDatNum1.AddParagraph(order_number);
             Cell cellDatNum2 = RowDatNum.Cells[2];
             cellDatNum2.Format.Font.Color = Color.FromRgb(0, 0, 0);
             cellDatNum2.Format.Font.ApplyFont(FontName);
             cellDatNum2.AddParagraph("Дата");
-            int order_id = Convert.ToInt32(tb_serach.Text);
-            cellDatNum2.AddParagraph("21.02.21");
+            int order_id = Convert.ToInt32(order_number);
+            cellDatNum2.AddParagraph(DateTime.Now.ToString("dd.MM.yy"));
             document.LastSection.Add(tabDatNum);
 
             Table tabIdNa = new Table();

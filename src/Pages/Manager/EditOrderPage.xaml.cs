@@ -31,6 +31,11 @@ namespace WpfApp1.Pages.Manager
         /// </summary>
         int summa;
         private DBEntities _context = DBEntities.GetContext();
+        /// <summary>
+        /// Id of the model chosen in cb_2. The list holds only the chosen brand's models, so the
+        /// model is found by its name within that brand.
+        /// </summary>
+        int car_model_id => _context.Car_model.Where(model => model.car_Model == Convert.ToString(cb_2.SelectedItem) && model.car_Brand == cb_1.SelectedIndex + 1).Select(model => model.id).FirstOrDefault();
         public EditOrderPage()
         {
             InitializeComponent();
@@ -73,6 +78,8 @@ namespace WpfApp1.Pages.Manager
         public List<result_of_work> fill_print_pagt()
         {
             int order_id = Convert.ToInt32(serach_textbox.Text);
+            int vechicle_id = _context.Order.Where(order => order.id == order_id).Select(order => order.vechicle).FirstOrDefault();
+            int car_model = _context.Vehicle.Where(veh => veh.id == vechicle_id).Select(veh => veh.car_model).FirstOrDefault();
 
             int result_sum = 0;
             List<result_of_work> list_result_of_work = new List<result_of_work>();
@@ -87,12 +94,12 @@ namespace WpfApp1.Pages.Manager
             {
                 result_of_work result_model = new result_of_work();
                 string temp_service = services_result[i];
-                // The lookup is by service name, not by id, so when several services share a name
-                // the first match decides the consumable. The int cast needs a non-null
-                // consumable.
-                int cons_id = (int)_context.Services.Where(serv => serv.service == temp_service).Select(serv => serv.consumable).FirstOrDefault();
+                // The lookup is by service name within the model of the order's car, so when
+                // several of its services share a name the first match decides the consumable.
+                // The int cast needs a non-null consumable.
+                int cons_id = (int)_context.Services.Where(serv => serv.service == temp_service && serv.car_model == car_model).Select(serv => serv.consumable).FirstOrDefault();
                 int consumable_cost = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
-                int service_id = _context.Services.Where(serv => serv.service == temp_service).Select(serv => serv.id).FirstOrDefault();
+                int service_id = _context.Services.Where(serv => serv.service == temp_service && serv.car_model == car_model).Select(serv => serv.id).FirstOrDefault();
                 // The number of Works rows with this service is its quantity, and it also serves
                 // as the consumable count.
                 int number_of_services = _context.Works.Where(wk => wk.id_order == order_id && wk.id_service == service_id).Count();
@@ -206,7 +213,7 @@ namespace WpfApp1.Pages.Manager
                             Width = 70,
                             Name = $"combo_box_{j}",
                             Margin = new Thickness(20, 0, 0, 0),
-                            ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = {0} AND a.car_model = {1}", first_list_service[j], cb_2.SelectedIndex + 1).ToList()
+                            ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = {0} AND a.car_model = {1}", first_list_service[j], car_model_id).ToList()
                         };
 
                         // The handler attaches before SelectedItem is set below, so the preset
@@ -405,7 +412,7 @@ namespace WpfApp1.Pages.Manager
                         Width = 70,
                         Name = $"combo_box_{j}",
                         Margin = new Thickness(20, 0, 0, 0),
-                        ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = {0} AND a.car_model = {1}", list_service[j], cb_2.SelectedIndex + 1).ToList()
+                        ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = {0} AND a.car_model = {1}", list_service[j], car_model_id).ToList()
                     };
 
                     combo_box.SelectionChanged += (object sender1, SelectionChangedEventArgs e1) =>
@@ -566,6 +573,8 @@ namespace WpfApp1.Pages.Manager
 
                             int order_id = Convert.ToInt32(serach_textbox.Text);
                             int vechicle_id = _context.Order.Where(order => order.id == order_id).Select(order => order.vechicle).FirstOrDefault();
+                            // The order keeps the worker it was assigned.
+                            int worker_id = _context.Order.Where(order => order.id == order_id).Select(order => order.worker).FirstOrDefault().Value;
 
                             // .Value throws when the vehicle has no client or the order was not
                             // found, and the catch reports it.
@@ -580,41 +589,43 @@ namespace WpfApp1.Pages.Manager
                             // The client is looked up by phone number. If several clients share
                             // the number, the first one is linked to the vehicle.
                             vehicle_upd.client = _context.Client.Where(client => client.phone_number == tb_4.Text).Select(client => client.id).FirstOrDefault();
-                            // The model id is taken as the model combo index + 1.
-                            vehicle_upd.car_model = cb_2.SelectedIndex + 1;
+                            vehicle_upd.car_model = car_model_id;
                             vehicle_upd.state_number = tb_7.Text;
                             vehicle_upd.mileage = Convert.ToInt32(tb_6.Text);
                             vehicle_upd.VIN = tb_5.Text;
                             vehicle_upd.body_number = tb_8.Text;
                             _context.SaveChanges();
-                            // Works rows are removed before the Order row because they refer to it
-                            // by id_order.
-                            _context.Database.ExecuteSqlCommand($"DELETE FROM `Works` WHERE id_order={Convert.ToInt32(serach_textbox.Text)}");
-                            _context.Database.ExecuteSqlCommand($"DELETE FROM `Order` WHERE id={Convert.ToInt32(serach_textbox.Text)}");
-                            Random worker_r = new Random();
-                            // Worker ids range up to the largest id in the table. Random.Next
-                            // excludes its upper bound.
-                            int max_worker = _context.Workers.Max(worker => (int)worker.id);
-                            // The order is written again under its own number, so its act and
-                            // the number on it stay valid.
-                            _context.Database.ExecuteSqlCommand($"INSERT INTO `Order` (id, vechicle, worker, `status`, repair_start_date, repair_completion_date, request_date, transfer_date) " +
-                        $"VALUES({order_id}, {_context.Vehicle.Where(vehicle => vehicle.VIN == tb_5.Text).Select(vehicle => vehicle.id).FirstOrDefault()}, {worker_r.Next(2, max_worker)}, {1}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
-                            // For each row, one Works row is inserted per unit of quantity. The
-                            // service is found from the car model and the chosen consumable, not
-                            // from the service name.
-                            foreach (StackPanel items in Items_Control.Items)
+                            // The order is deleted and written again in one transaction, so a
+                            // failed insert leaves the stored order as it was.
+                            using (var transaction = _context.Database.BeginTransaction())
                             {
-                                StackPanel st = (StackPanel)items.Children[1];
-                                ComboBox combo_temp = (ComboBox)st.Children[0];
-                                // Child 3 is the plus/count/minus column, and its child 1 is the
-                                // quantity chip.
-                                st = (StackPanel)items.Children[3];
-                                Chip chip_temp = (Chip)st.Children[1];
-                                int cons_id = _context.Consumables.Where(cons => cons.consumable == combo_temp.SelectedItem.ToString()).Select(cons => cons.id).FirstOrDefault();
-                                for (int i = 0; i < Convert.ToInt32(chip_temp.Content); i++)
+                                // Works rows are removed before the Order row because they refer
+                                // to it by id_order.
+                                _context.Database.ExecuteSqlCommand($"DELETE FROM `Works` WHERE id_order={Convert.ToInt32(serach_textbox.Text)}");
+                                _context.Database.ExecuteSqlCommand($"DELETE FROM `Order` WHERE id={Convert.ToInt32(serach_textbox.Text)}");
+                                // The order is written again under its own number, so its act and
+                                // the number on it stay valid.
+                                _context.Database.ExecuteSqlCommand($"INSERT INTO `Order` (id, vechicle, worker, `status`, repair_start_date, repair_completion_date, request_date, transfer_date) " +
+                            $"VALUES({order_id}, {_context.Vehicle.Where(vehicle => vehicle.VIN == tb_5.Text).Select(vehicle => vehicle.id).FirstOrDefault()}, {worker_id}, {1}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
+                                // For each row, one Works row is inserted per unit of quantity.
+                                // The service is found from the car model, the row's service name
+                                // and the chosen consumable.
+                                foreach (StackPanel items in Items_Control.Items)
                                 {
-                                    _context.Database.ExecuteSqlCommand($"INSERT INTO Works (id_order, id_service) VALUES({order_id}, {_context.Services.Where(serv => serv.car_model == cb_2.SelectedIndex + 1 && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault()})");
+                                    StackPanel st = (StackPanel)items.Children[1];
+                                    ComboBox combo_temp = (ComboBox)st.Children[0];
+                                    // Child 3 is the plus/count/minus column, and its child 1 is
+                                    // the quantity chip.
+                                    st = (StackPanel)items.Children[3];
+                                    Chip chip_temp = (Chip)st.Children[1];
+                                    int cons_id = _context.Consumables.Where(cons => cons.consumable == combo_temp.SelectedItem.ToString()).Select(cons => cons.id).FirstOrDefault();
+                                    Chip chip_service = (Chip)((StackPanel)items.Children[0]).Children[0];
+                                    for (int i = 0; i < Convert.ToInt32(chip_temp.Content); i++)
+                                    {
+                                        _context.Database.ExecuteSqlCommand($"INSERT INTO Works (id_order, id_service) VALUES({order_id}, {_context.Services.Where(serv => serv.car_model == car_model_id && serv.service == chip_service.Content.ToString() && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault()})");
+                                    }
                                 }
+                                transaction.Commit();
                             }
                             MessageBox.Show("Заказ изменен");
                         }
@@ -665,9 +676,8 @@ namespace WpfApp1.Pages.Manager
                 int temp = Convert.ToInt32(serach_textbox.Text);
                 // One entry per Works row, so a service with quantity 3 appears three times.
                 List<int?> wk_list = _context.Works.Where(work=>work.id_order==temp).Select(work => work.id_service).ToList();
-                // Only services of the selected model are listed. Its id is taken as the model
-                // combo index + 1.
-                List<int> services_ids = _context.Services.Where(serv => serv.car_model == cb_2.SelectedIndex + 1).Select(serv => (int)serv.id).ToList();
+                // Only services of the selected model are listed.
+                List<int> services_ids = _context.Services.Where(serv => serv.car_model == car_model_id).Select(serv => (int)serv.id).ToList();
                 List<SomeModel> info = new List<SomeModel>();
                 foreach (var item in services_ids.Where(item => wk_list.Contains(item)))
                 {
@@ -763,11 +773,11 @@ namespace WpfApp1.Pages.Manager
         }
 
         /// <summary>
-        /// VIN: only digits pass.
+        /// VIN: only letters and digits pass.
         /// </summary>
         private void tb_5_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            if (!char.IsDigit(e.Text, 0))
+            if (!char.IsLetterOrDigit(e.Text, 0))
             {
                 e.Handled = true;
             }
@@ -817,7 +827,7 @@ namespace WpfApp1.Pages.Manager
                     // change the selection and so may not fire sc_cb_1.
                     List<string> result_model = _context.Database.SqlQuery<string>($"SELECT car_model FROM Car_model WHERE car_brand = {cb_1.SelectedIndex + 1}").ToList();
                     cb_2.ItemsSource = result_model;
-                    cb_2.SelectedIndex = model_index - 1;
+                    cb_2.SelectedItem = _context.Car_model.Where(model => model.id == model_index).Select(model => model.car_Model).FirstOrDefault();
                     tb_2.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.name).FirstOrDefault();
                     tb_3.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.patronymic).FirstOrDefault();
                     tb_4.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.phone_number).FirstOrDefault();
@@ -1078,7 +1088,7 @@ namespace WpfApp1.Pages.Manager
             right1.Format.Font.ApplyFont(font);
             right1.AddParagraph("Дата");
 
-            right1.AddParagraph("21.02.21");
+            right1.AddParagraph(DateTime.Now.ToString("dd.MM.yy"));
             document.LastSection.Add(table1);
             table1 = new Table();
             table1.Borders.Width = 1;
@@ -1111,9 +1121,9 @@ namespace WpfApp1.Pages.Manager
             right3.Format.Font.Color = Colors.Black;
             right3.Format.Font.ApplyFont(font);
             right3.AddParagraph("Год выпуска");
-            // The release year is read for model id = model combo index + 1. A model that is not
-            // found prints as 0.
-            int temp_int = Convert.ToInt32(_context.Car_model.Where(mdl => mdl.id == cb_2.SelectedIndex + 1).Select(mdl => mdl.year_of_release).FirstOrDefault());
+            // The release year is read for the selected model. A model that is not found prints
+            // as 0.
+            int temp_int = Convert.ToInt32(_context.Car_model.Where(mdl => mdl.id == car_model_id).Select(mdl => mdl.year_of_release).FirstOrDefault());
             right3.AddParagraph(temp_int.ToString());
             document.LastSection.Add(table1);
             table1 = new Table();

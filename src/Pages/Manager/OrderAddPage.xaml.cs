@@ -47,6 +47,11 @@ namespace WpfApp1.Pages.Manager
         /// </summary>
         List<string> list_service = new List<string>();
         List<int> list_int = new List<int>();
+        /// <summary>
+        /// Id of the model chosen in Car_model_cb. The list holds only the chosen brand's models,
+        /// so the model is found by its name within that brand.
+        /// </summary>
+        int car_model_id => _context.Car_model.Where(model => model.car_Model == Convert.ToString(Car_model_cb.SelectedItem) && model.car_Brand == Car_brand_cb.SelectedIndex + 1).Select(model => model.id).FirstOrDefault();
 
         public OrderAddPage()
         {
@@ -65,6 +70,7 @@ namespace WpfApp1.Pages.Manager
             int id = _context.Order.Select(orde => orde.id).Max();
             int status = _context.Order.Where(order => order.id == id).Select(order => order.status).FirstOrDefault();
             int vechicle = _context.Order.Where(order => order.id == id).Select(order => order.vechicle).FirstOrDefault();
+            int car_model = _context.Vehicle.Where(veh => veh.id == vechicle).Select(veh => veh.car_model).FirstOrDefault();
             var test = _context.Order.Where(order => order.id == id).FirstOrDefault();
             int sum = 0;
             List<result_of_work> list_res = new List<result_of_work>();
@@ -79,12 +85,12 @@ namespace WpfApp1.Pages.Manager
             {
                 result_of_work t = new result_of_work();
                 string temp = name_service[i];
-                // Each service has one consumable, taken from its consumable column. ".Value"
-                // throws when that column is null, so every service printed here needs a
-                // consumable set.
-                int cons_id = _context.Services.Where(serv => serv.service == temp).Select(serv => serv.consumable).FirstOrDefault().Value;
+                // Each service has one consumable, taken from its consumable column, for the
+                // model of the order's car. ".Value" throws when that column is null, so every
+                // service printed here needs a consumable set.
+                int cons_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == car_model).Select(serv => serv.consumable).FirstOrDefault().Value;
                 int cb = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
-                int service_id = _context.Services.Where(serv => serv.service == temp).Select(serv => serv.id).FirstOrDefault();
+                int service_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == car_model).Select(serv => serv.id).FirstOrDefault();
                 // The number of Works rows for this order and service is the consumable quantity.
                 // SaveBotton_Click inserts one row per unit chosen on the consumables screen.
                 int count_work = _context.Works.Where(wk => (wk.id_order == id) && (wk.id_service == service_id)).Count();
@@ -132,10 +138,9 @@ namespace WpfApp1.Pages.Manager
                     items_control.Items.Clear();
                 }
 
-                // The model id is taken as the combo box position plus one. This holds only while
-                // Car_model rows come back in id order starting at 1. The same rule applies
-                // everywhere SelectedIndex + 1 appears.
-                int sum = _context.Services.Distinct().Where(serv => serv.car_model == Car_model_cb.SelectedIndex + 1).Sum(serv => serv.cost).Value;
+                // The brand id is taken as the combo box position plus one. This holds only while
+                // Car_brand rows come back in id order starting at 1.
+                int sum = _context.Services.Distinct().Where(serv => serv.car_model == car_model_id).Sum(serv => serv.cost).Value;
 
                 Consumables.Visibility = Visibility.Visible;
                 Services.Visibility = Visibility.Hidden;
@@ -201,7 +206,7 @@ namespace WpfApp1.Pages.Manager
                     // Only consumables linked to this service for the selected model are offered.
                     // If the list is empty, the row can never be filled, and saving stops with the
                     // "Указаны не все расходники" message.
-                    cb.ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = @p0 AND a.car_model = @p1", list_service[i], Car_model_cb.SelectedIndex + 1).ToList();
+                    cb.ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = @p0 AND a.car_model = @p1", list_service[i], car_model_id).ToList();
 
                     // Picking a consumable shows its unit price in chip_name1 and adds that price
                     // once to the running total. Choosing again adds the new price without taking
@@ -364,7 +369,7 @@ namespace WpfApp1.Pages.Manager
                             var vehicle = new Vehicle()
                             {
                                 client = _context.Client.Where(cl => cl.phone_number == tb_phone_number.Text).Select(cl => cl.id).FirstOrDefault(),
-                                car_model = Car_model_cb.SelectedIndex + 1,
+                                car_model = car_model_id,
                                 state_number = tb_state_number.Text,
                                 mileage = Convert.ToInt32(tb_mileage.Text),
                                 VIN = tb_VIN.Text,
@@ -399,16 +404,17 @@ namespace WpfApp1.Pages.Manager
                                 var cb = sp1.Children[0] as ComboBox;
                                 sp1 = (item as StackPanel).Children[3] as StackPanel;
                                 var chip4 = sp1.Children[1] as Chip;
+                                var chip_service = ((item as StackPanel).Children[0] as StackPanel).Children[0] as Chip;
                                 int cons_id = _context.Consumables.Where(cons => cons.consumable == cb.SelectedItem.ToString()).Select(cons => cons.id).FirstOrDefault();
                                 // One Works row is inserted per unit of the row's count.
                                 // fill_print_pagt later counts these rows to get the consumable
                                 // quantity, so the count is stored only as repeated rows.
                                 for (int i = 0; i < Convert.ToInt32(chip4.Content); i++)
                                 {
-                                    // The service id is found by model and consumable, not by the
-                                    // service name shown in the row. The order id is the highest
+                                    // The service id is found by model, the service name shown in
+                                    // the row and the consumable. The order id is the highest
                                     // Order id, which is the order inserted just above.
-                                    _context.Database.ExecuteSqlCommand($@"INSERT INTO Works (id_order, id_service) VALUES({_context.Order.Max(p => p.id)}, {_context.Services.Where(serv => serv.car_model == Car_model_cb.SelectedIndex + 1 && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault()})");
+                                    _context.Database.ExecuteSqlCommand($@"INSERT INTO Works (id_order, id_service) VALUES({_context.Order.Max(p => p.id)}, {_context.Services.Where(serv => serv.car_model == car_model_id && serv.service == chip_service.Content.ToString() && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault()})");
                                 }
                             }
 
@@ -501,7 +507,7 @@ namespace WpfApp1.Pages.Manager
                 // The services grid shows one row per service name for the selected model. GROUP
                 // BY service removes the duplicates that come from one service being offered with
                 // several consumables.
-                var fill_service = _context.Services.SqlQuery($"SELECT * FROM Services WHERE car_model = {Car_model_cb.SelectedIndex + 1} GROUP BY service").ToList();
+                var fill_service = _context.Services.SqlQuery($"SELECT * FROM Services WHERE car_model = {car_model_id} GROUP BY service").ToList();
                 dataGRID.ItemsSource = fill_service;
             }
             catch(Exception ex)
@@ -759,7 +765,7 @@ namespace WpfApp1.Pages.Manager
             cell.Format.Font.ApplyFont(font);
             cell.AddParagraph("Дата");
             int date = Convert.ToInt32(_context.Order.Select(orde => orde.id).Max());
-            cell.AddParagraph("21.02.21");
+            cell.AddParagraph(DateTime.Now.ToString("dd.MM.yy"));
             doc.LastSection.Add(table);
 
             table = new Table();
@@ -801,9 +807,8 @@ namespace WpfApp1.Pages.Manager
             cell.AddParagraph("Год выпуска");
 
 
-            // The release year is looked up with the same position-plus-one model id rule as the
-            // rest of the screen.
-            int test = Convert.ToInt32( _context.Car_model.Where(mdl => mdl.id == Car_model_cb.SelectedIndex + 1).Select(mdl => mdl.year_of_release).FirstOrDefault());
+            // The release year is looked up for the same model id as the rest of the screen.
+            int test = Convert.ToInt32( _context.Car_model.Where(mdl => mdl.id == car_model_id).Select(mdl => mdl.year_of_release).FirstOrDefault());
             cell.AddParagraph(test.ToString());
             doc.LastSection.Add(table);
 

@@ -296,13 +296,16 @@ namespace WpfApp1.Pages.Manager
                     paragraph_for_select_table.Format.Alignment = ParagraphAlignment.Center;
                     paragraph_for_select_table.AddText("");
 
-                    // Adding a section after every worker leaves an empty trailing section after
-                    // the last table.
-                    Section sections2 = doc.AddSection();
-                    sections2.PageSetup.PageFormat = PageFormat.A4;
-                    sections2.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
-                    sections2.PageSetup.BottomMargin = Unit.FromPoint(10);
-                    sections2.PageSetup.TopMargin = Unit.FromPoint(10);
+                    // A section is added after every worker but the last, so the next table
+                    // starts on a new page and no empty page trails the report.
+                    if (j < workers.Count - 1)
+                    {
+                        Section sections2 = doc.AddSection();
+                        sections2.PageSetup.PageFormat = PageFormat.A4;
+                        sections2.PageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+                        sections2.PageSetup.BottomMargin = Unit.FromPoint(10);
+                        sections2.PageSetup.TopMargin = Unit.FromPoint(10);
+                    }
                 }
 
                 // The true argument requests Unicode output, needed for the Cyrillic text.

@@ -68,10 +68,10 @@ namespace WpfApp1.Pages.Mechanic
         private void cb_car_number_sc(object sender, RoutedEventArgs e)
         {
             int vechicle_id = _context.Vehicle.Where(veh => veh.state_number == cb_car_number.SelectedItem.ToString()).Select(veh => veh.id).FirstOrDefault();
-            // The subquery must return at most one order for the vehicle; a second order for the
-            // same car makes the database reject the comparison.
-            List<string> services = _context.Database.SqlQuery<String>("SELECT s.service FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT id FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
-            List<string> consumables = _context.Database.SqlQuery<String>("SELECT con.consumable FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT id FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
+            // The subquery takes the latest order of the vehicle, as the constructor does for
+            // worker 2.
+            List<string> services = _context.Database.SqlQuery<String>("SELECT s.service FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT Max(id) FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
+            List<string> consumables = _context.Database.SqlQuery<String>("SELECT con.consumable FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT Max(id) FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
             // Clears the previous car's tick boxes before adding new ones; without it the list
             // would grow with every selection.
             itemsContol1.Items.Clear();
@@ -89,7 +89,8 @@ namespace WpfApp1.Pages.Mechanic
             // the chips get default values.
             int CarModel = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.car_model).FirstOrDefault();
             CarModelChip1.Content = _context.Car_model.Where(model => model.id == CarModel).Select(model => model.car_Model).FirstOrDefault();
-            int CarBrand = _context.Car_model.Where(model => model.id == CarModel).Select(model => model.car_Brand).FirstOrDefault().Value;
+            // A model without a brand gives brand 0, so the brand chip stays empty.
+            int CarBrand = _context.Car_model.Where(model => model.id == CarModel).Select(model => model.car_Brand).FirstOrDefault().GetValueOrDefault();
             CarBrandChip1.Content = _context.Car_brand.Where(brand => brand.id == CarBrand).Select(brand => brand.car_brand).FirstOrDefault();
             CarStateNumberChip1.Content = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.state_number).FirstOrDefault();
             CarMileageChip1.Content = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.mileage).FirstOrDefault();

@@ -81,14 +81,14 @@ namespace WpfApp1.Tests
             isr.repair_completion_date = Convert.ToDateTime(dp_repair_completion_date.Value.AddSeconds(System.DateTime.Now.TimeOfDay.TotalSeconds));
             isr.request_date = dtr;
             isr.transfer_date = dtr;
-            _context.SaveChangesAsync();
+            _context.SaveChanges();
 
             DateTime after = DateTime.Now;
             Assert.InRange(_context.Order.Where(o => o.id == ID).Select(o => o.repair_start_date).FirstOrDefault(), day.Add(dtr.TimeOfDay).AddSeconds(-1), day.Add(after.TimeOfDay).AddSeconds(1));
             Assert.InRange(_context.Order.Where(o => o.id == ID).Select(o => o.repair_completion_date).FirstOrDefault(), day.AddDays(1).Add(dtr.TimeOfDay).AddSeconds(-1), day.AddDays(1).Add(after.TimeOfDay).AddSeconds(1));
         }
 
-        /// <summary>btn_add_car_brand_Click: Add, a SaveChangesAsync that is not awaited, then DataGridFill's query.</summary>
+        /// <summary>btn_add_car_brand_Click: Add, SaveChanges, then DataGridFill's query.</summary>
         [Fact]
         public void btn_add_car_brand_Click_adds_a_row_the_next_query_shows()
         {
@@ -99,7 +99,7 @@ namespace WpfApp1.Tests
                 car_brand = brand,
             };
             _context.Car_brand.Add(isr);
-            _context.SaveChangesAsync();
+            _context.SaveChanges();
 
             Assert.Contains(_context.Car_brand.SqlQuery("SELECT * FROM `Car_brand`").ToList(), b => b.car_brand == brand);
         }
@@ -116,9 +116,62 @@ namespace WpfApp1.Tests
             _context.Car_brand
                 .Where(work => work.id == ID)
                 .Select(work => work).FirstOrDefault().car_brand = edited;
-            _context.SaveChangesAsync();
+            _context.SaveChanges();
 
             Assert.Equal(edited, _context.Database.SqlQuery<string>("SELECT car_brand FROM Car_brand WHERE id = {0}", ID).Single());
+        }
+
+        /// <summary>btn_add_Car_model_Click: a save that the database refuses (a brand that is gone) throws into the handler's catch.</summary>
+        [Fact]
+        public void btn_add_Car_model_Click_shows_a_refused_save()
+        {
+            var _context = DBEntities.GetContext();
+            int gone = TestData.Brand().id;
+            _context.Database.ExecuteSqlCommand("DELETE FROM Car_brand WHERE id = {0}", gone);
+            Car_model isr = new Car_model() { car_Brand = gone, car_Model = "Модель", year_of_release = 2020 };
+            _context.Car_model.Add(isr);
+            Assert.ThrowsAny<Exception>(() => _context.SaveChanges());
+            _context.Entry(isr).State = System.Data.Entity.EntityState.Detached;
+        }
+
+        /// <summary>btn_add_Users_Click in edit mode after the edit prefill: the stored hashes left as they are still log in.</summary>
+        [Fact]
+        public void btn_add_Users_Click_edit_keeps_unchanged_hashes()
+        {
+            var _context = DBEntities.GetContext();
+            string login = "user" + TestData.Unique();
+            var user = new Users { login = Encruption.hashString(login), password = Encruption.hashString("secret"), role = 3 };
+            _context.Users.Add(user);
+            _context.SaveChanges();
+            string tb_login = user.login, tb_password = user.password;
+
+            int ID = user.id;
+            var edit = _context.Users.Where(u => u.id == ID).Select(u => u).FirstOrDefault();
+            if (tb_login != edit.login) edit.login = Encruption.hashString(tb_login);
+            if (tb_password != edit.password) edit.password = Encruption.hashString(tb_password);
+            edit.role = 2;
+            _context.SaveChanges();
+
+            string user_name = Encruption.hashString(login), user_password = Encruption.hashString("secret");
+            Assert.Equal(ID, _context.Users.Where(obj => obj.login == user_name && obj.password == user_password).Select(obj => obj.id).FirstOrDefault());
+        }
+
+        /// <summary>btn_add_Work_Click: the order id chosen in cb_id_order is stored, also after a deleted order left a gap.</summary>
+        [Fact]
+        public void btn_add_Work_Click_stores_the_ids_shown()
+        {
+            var _context = DBEntities.GetContext();
+            var own = TestData.Vehicle(1);
+            int deleted = TestData.Order(own.id, 2, 1, DateTime.Now, DateTime.Now).id;
+            _context.Database.ExecuteSqlCommand($"DELETE FROM `Order` WHERE id={deleted}");
+            int order_id = TestData.Order(own.id, 2, 1, DateTime.Now, DateTime.Now).id;
+            List<string> cb_id_order = _context.Database.SqlQuery<string>("SELECT id FROM `Order`").ToList();
+            object SelectedItem = cb_id_order.Single(id => id == order_id.ToString());
+
+            Work isr = new Work() { id_order = Convert.ToInt32(SelectedItem), id_service = Convert.ToInt32("3") };
+            _context.Works.Add(isr);
+            _context.SaveChanges();
+            Assert.Equal(new[] { "3" }, _context.Database.SqlQuery<string>("SELECT id_service FROM Works WHERE id_order = {0}", order_id).ToList());
         }
 
         /// <summary>btn_delete_Click: the DELETE runs though First() throws on its empty result.</summary>

@@ -29,19 +29,20 @@ namespace WpfApp1.Tests
             Assert.Equal(1000, _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.mileage).FirstOrDefault());
         }
 
-        /// <summary>ChangeOrder.cb_car_number_sc for a chosen state number.</summary>
+        /// <summary>ChangeOrder.cb_car_number_sc for a chosen state number: the services of the car's latest order.</summary>
         [Fact]
         public void ChangeOrder_cb_car_number_sc_lists_the_services_of_the_chosen_car()
         {
             var _context = DBEntities.GetContext();
             var own = TestData.Vehicle(2);
+            TestData.Order(own.id, 2, 1, DateTime.Now, DateTime.Now, 6);
             TestData.Order(own.id, 2, 1, DateTime.Now, DateTime.Now, 5);
             Assert.Contains(own.state_number, _context.Database.SqlQuery<String>("SELECT state_number FROM Vehicle").ToList());
 
             string SelectedItem = own.state_number;
             int vechicle_id = _context.Vehicle.Where(veh => veh.state_number == SelectedItem).Select(veh => veh.id).FirstOrDefault();
-            List<string> services = _context.Database.SqlQuery<String>("SELECT s.service FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT id FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
-            List<string> consumables = _context.Database.SqlQuery<String>("SELECT con.consumable FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT id FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
+            List<string> services = _context.Database.SqlQuery<String>("SELECT s.service FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT Max(id) FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
+            List<string> consumables = _context.Database.SqlQuery<String>("SELECT con.consumable FROM Works w, `Order` o, Services s, Workers v, Consumables con WHERE w.id_order = (SELECT Max(id) FROM `Order` WHERE vechicle = {0}) AND s.id = w.id_service AND s.consumable = con.id GROUP BY s.service", vechicle_id).ToList();
             Assert.Equal(new[] { "Замена фильтра" }, services);
             Assert.Equal(new[] { "Фильтр масляный" }, consumables);
             int CarModel = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.car_model).FirstOrDefault();

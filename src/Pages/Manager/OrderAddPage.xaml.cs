@@ -51,7 +51,14 @@ namespace WpfApp1.Pages.Manager
         /// Id of the model chosen in Car_model_cb. The list holds only the chosen brand's models,
         /// so the model is found by its name within that brand.
         /// </summary>
-        int car_model_id => _context.Car_model.Where(model => model.car_Model == Convert.ToString(Car_model_cb.SelectedItem) && model.car_Brand == Car_brand_cb.SelectedIndex + 1).Select(model => model.id).FirstOrDefault();
+        int car_model_id
+        {
+            get
+            {
+                string model_name = Convert.ToString(Car_model_cb.SelectedItem);
+                return _context.Car_model.Where(model => model.car_Model == model_name && model.car_Brand == Car_brand_cb.SelectedIndex + 1).Select(model => model.id).FirstOrDefault();
+            }
+        }
 
         public OrderAddPage()
         {

@@ -223,23 +223,33 @@ namespace WpfApp1.Pages.Manager
                             ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = {0} AND a.car_model = {1}", first_list_service[j], car_model_id).ToList()
                         };
 
+                        // The starting quantity is the number of Works rows for this service in
+                        // the order. It is read through the search box text, not a parsed number.
+                        Chip chip_sum = new Chip()
+                        {
+                            Name = $"count_chip_{j}",
+                            Content = _context.Database.SqlQuery<string>("SELECT COUNT(*) FROM Services SER, Works WOR WHERE WOR.id_order = {0} AND SER.service = {1} AND WOR.id_service=SER.id", serach_textbox.Text, chip.Content).FirstOrDefault().ToString(),
+                            Margin = new Thickness(15, 0, 0, 0)
+                        };
+
                         // The handler attaches before SelectedItem is set below, so the preset
-                        // selection already fills the price chip. The handler only adds the new
-                        // price to the total and never takes the old one away.
+                        // selection already fills the price chip. The handler takes the old price
+                        // off the total and adds the new one, each times the row's quantity.
                         combo_box.SelectionChanged += (object sender1, SelectionChangedEventArgs e1) =>
                         {
                             // The price is looked up by consumable name. If the name is not found,
                             // FirstOrDefault yields null and ToString throws, which ends in the
                             // catch below.
+                            int old_cost = Convert.ToInt32(chip1.Content);
                             chip1.Content = _context.Database.SqlQuery<string>("SELECT cost FROM Consumables WHERE consumable={0}", combo_box.SelectedItem.ToString()).FirstOrDefault().ToString();
                             // The total chip holds text like "1200 руб.". The suffix is stripped,
-                            // the number parsed, the price added and the suffix put back. Text
+                            // the number parsed, the price change added and the suffix put back. Text
                             // without the suffix is replaced by the price alone.
                             if (sum_ship1.Content.ToString().EndsWith(" руб."))
                             {
                                 sum_ship1.Content = sum_ship1.Content.ToString().Replace(" руб.", "");
                                 int count = Convert.ToInt32(sum_ship1.Content);
-                                count += Convert.ToInt32(chip1.Content);
+                                count += (Convert.ToInt32(chip1.Content) - old_cost) * Convert.ToInt32(chip_sum.Content);
                                 sum_ship1.Content = $"{count} руб.";
                             }
                             else
@@ -260,15 +270,6 @@ namespace WpfApp1.Pages.Manager
                             Width = 30,
                             Style = buttonStyle,
                             Content = "+"
-                        };
-
-                        // The starting quantity is the number of Works rows for this service in
-                        // the order. It is read through the search box text, not a parsed number.
-                        Chip chip_sum = new Chip()
-                        {
-                            Name = $"count_chip_{j}",
-                            Content = _context.Database.SqlQuery<string>("SELECT COUNT(*) FROM Services SER, Works WOR WHERE WOR.id_order = {0} AND SER.service = {1} AND WOR.id_service=SER.id", serach_textbox.Text, chip.Content).FirstOrDefault().ToString(),
-                            Margin = new Thickness(15, 0, 0, 0)
                         };
 
                         // Adds the unit price once per unit of the stored quantity. The total is
@@ -422,14 +423,22 @@ namespace WpfApp1.Pages.Manager
                         ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = {0} AND a.car_model = {1}", list_service[j], car_model_id).ToList()
                     };
 
+                    // The initial quantity for a new service is always 1.
+                    Chip chip_sum = new Chip()
+                    {
+                        Name = $"count_chip_{j}",
+                        Content = "1",
+                        Margin = new Thickness(15, 0, 0, 0)
+                    };
                     combo_box.SelectionChanged += (object sender1, SelectionChangedEventArgs e1) =>
                     {
+                        int old_cost = Convert.ToInt32(chip1.Content);
                         chip1.Content = _context.Database.SqlQuery<string>("SELECT cost FROM Consumables WHERE consumable={0}", combo_box.SelectedItem.ToString()).FirstOrDefault().ToString();
                         if (sum_ship1.Content.ToString().EndsWith(" руб."))
                         {
                             sum_ship1.Content = sum_ship1.Content.ToString().Replace(" руб.", "");
                             int count = Convert.ToInt32(sum_ship1.Content);
-                            count += Convert.ToInt32(chip1.Content);
+                            count += (Convert.ToInt32(chip1.Content) - old_cost) * Convert.ToInt32(chip_sum.Content);
                             sum_ship1.Content = $"{count} руб.";
                         }
                         else
@@ -447,13 +456,6 @@ namespace WpfApp1.Pages.Manager
                         Content = "+"
                     };
 
-                    // The initial quantity for a new service is always 1.
-                    Chip chip_sum = new Chip()
-                    {
-                        Name = $"count_chip_{j}",
-                        Content = "1",
-                        Margin = new Thickness(15, 0, 0, 0)
-                    };
                     // Runs once with the placeholder price "00", so it adds nothing to the total.
                     for (int i = 0; i < Convert.ToInt32(chip_sum.Content); i++)
                     {

@@ -215,13 +215,18 @@ namespace WpfApp1.Pages.Manager
                     // "Указаны не все расходники" message.
                     cb.ItemsSource = _context.Database.SqlQuery<string>("SELECT b.consumable FROM Services a, Consumables b WHERE a.consumable = b.id AND a.service = @p0 AND a.car_model = @p1", list_service[i], car_model_id).ToList();
 
-                    // Picking a consumable shows its unit price in chip_name1 and adds that price
-                    // once to the running total. Choosing again adds the new price without taking
-                    // off the old one.
+                    Chip chip_sum = new Chip();
+                    chip_sum.Name = "count_chip_" + i.ToString();
+                    chip_sum.Content = "1";
+                    chip_sum.Margin = new Thickness(15, 0, 0, 0);
+
+                    // Picking a consumable shows its unit price in chip_name1 and moves the running
+                    // total from the old price to the new one, times the row's count.
                     cb.SelectionChanged += delegate (object sender1, SelectionChangedEventArgs e1)
                     {
                         // The unit price is looked up by consumable name, so names in Consumables
                         // must be unique for this to pick the right row.
+                        int old_cost = Convert.ToInt32(chip_name1.Content);
                         chip_name1.Content = _context.Database.SqlQuery<string>("SELECT cost FROM Consumables WHERE consumable = @p0", cb.SelectedItem.ToString()).FirstOrDefault().ToString();
                         // The running total is kept only as chip text ending in " руб.". It is
                         // parsed back to a number before each change. Anything else put in the
@@ -230,7 +235,7 @@ namespace WpfApp1.Pages.Manager
                         {
                             sum_ship.Content = sum_ship.Content.ToString().Replace(" руб.", "");
                             int sh = Convert.ToInt32(sum_ship.Content);
-                            sh += Convert.ToInt32(chip_name1.Content);
+                            sh += (Convert.ToInt32(chip_name1.Content) - old_cost) * Convert.ToInt32(chip_sum.Content);
                             sum_ship.Content = $"{sh} руб.";
                         }
                         else
@@ -245,11 +250,6 @@ namespace WpfApp1.Pages.Manager
                     button_plus.Width = 30;
                     button_plus.Style = style;
                     button_plus.Content = "+";
-
-                    Chip chip_sum = new Chip();
-                    chip_sum.Name = "count_chip_" + i.ToString();
-                    chip_sum.Content = "1";
-                    chip_sum.Margin = new Thickness(15, 0, 0, 0);
 
                     Button button_minus = new Button();
                     button_minus.Margin = new Thickness(15, 0, 0, 0);

@@ -560,8 +560,8 @@ namespace WpfApp1.Pages.Manager
                     this.Dispatcher.Invoke(() =>
                     {
                         // When no client has this phone number, FirstOrDefault returns null and
-                        // ToString throws. No exception is caught here, because the outer try sits
-                        // outside the worker.
+                        // ToString throws. The outer try sits outside the worker, so the completion
+                        // handler shows the error.
                         tb_surname.Text = _context.Client.Where(client => client.phone_number == tb_serach.Text).Select(client => client.surname).FirstOrDefault().ToString();
                         tb_name.Text = _context.Client.Where(client => client.phone_number == tb_serach.Text).Select(client => client.name).FirstOrDefault().ToString();
                         tb_patronumic.Text = _context.Client.Where(client => client.phone_number == tb_serach.Text).Select(client => client.patronymic).FirstOrDefault().ToString();
@@ -574,6 +574,7 @@ namespace WpfApp1.Pages.Manager
                     {
                         BusyIndicator.Visibility = Visibility.Hidden;
                     });
+                    if (ea.Error != null) MessageBox.Show(ea.Error.Message);
                 };
                 backgroundWorker.RunWorkerAsync();
             }

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using static System.Net.Mime.MediaTypeNames;
 
-
-namespace WpfApp1.NewFolder1
+namespace WpfApp1.Pages
 {
     /// <summary>
     /// Логика взаимодействия для ProfileMenuPage.xaml

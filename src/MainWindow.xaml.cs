@@ -36,33 +36,33 @@ namespace WpfApp1
             Manager.MainFrame = MainFrame;
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btn_editorder_Click(object sender, RoutedEventArgs e)
         {
             MainFrame.Navigate(new EditOrderPage());
             Manager.MainFrame = MainFrame;
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void btn_confirmorder_Click(object sender, RoutedEventArgs e)
         {
             MainFrame.Navigate(new ConfirmOrderPage());
             Manager.MainFrame = MainFrame;
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void btn_reports_Click(object sender, RoutedEventArgs e)
         {
             MainFrame.Navigate(new ReportsOrder());
             Manager.MainFrame = MainFrame;
         }
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void exit2_Click(object sender, RoutedEventArgs e)
         {
             App.Current.Shutdown();
         }
 
-        private void Button_Click_4(object sender, RoutedEventArgs e)
+        private void btn_login_Click(object sender, RoutedEventArgs e)
         {
             BackgroundWorker backgroundWorker = new BackgroundWorker();
-            backgroundWorker.DoWork += bh;
+            backgroundWorker.DoWork += login_DoWork;
             backgroundWorker.RunWorkerCompleted += (object o, RunWorkerCompletedEventArgs ea) =>
             {
                 this.Dispatcher.Invoke(() => BusyIndicator.Visibility = Visibility.Hidden);
@@ -143,11 +143,11 @@ namespace WpfApp1
             MainFrame.Navigate(new Select_Order());
             Manager.MainFrame = MainFrame;
         }
-        private void bh(object o, DoWorkEventArgs ea)
+        private void login_DoWork(object o, DoWorkEventArgs ea)
         {
             this.Dispatcher.Invoke(() => BusyIndicator.Visibility = Visibility.Visible);
-            string user_name = this.Dispatcher.Invoke((Func<string>)(() => Encruption.hashString(tb_login.Text.ToString())));
-            string user_password = this.Dispatcher.Invoke((Func<string>)(() => Encruption.hashString(tb_password.Password.ToString())));
+            string user_name = this.Dispatcher.Invoke(() => Encruption.hashString(tb_login.Text));
+            string user_password = this.Dispatcher.Invoke(() => Encruption.hashString(tb_password.Password));
             Users user = _context.Users.Where(obj => obj.login == user_name && obj.password == user_password).FirstOrDefault();
             if (user != null)
             {

@@ -6,7 +6,7 @@ namespace WpfApp1.Tests
 {
     public class AddProfilePageTests
     {
-        /// <summary>AddProfilePage.Confirm_Click for a manager (cb_role index 1), then the login of MainWindow.bh on the same context.</summary>
+        /// <summary>AddProfilePage.Confirm_Click for a manager (cb_role index 1), then the login of MainWindow.login_DoWork on the same context.</summary>
         [Fact]
         public void Confirm_Click_stores_a_profile_that_logs_in_with_its_role()
         {

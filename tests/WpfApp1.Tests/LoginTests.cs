@@ -5,12 +5,12 @@ namespace WpfApp1.Tests
 {
     public class LoginTests
     {
-        /// <summary>MainWindow.bh: the user query, the Rols navigation and the label query.</summary>
+        /// <summary>MainWindow.login_DoWork: the user query, the Rols navigation and the label query.</summary>
         [Theory]
         [InlineData("admin", "admin", 1, "Иванов Иван")]
         [InlineData("manager", "manager", 2, "Сидорова Анна")]
         [InlineData("mechanic", "mechanic", 3, "Петров Пётр")]
-        public void MainWindow_bh_finds_the_role_and_the_label(string login, string password, int role, string label)
+        public void MainWindow_login_DoWork_finds_the_role_and_the_label(string login, string password, int role, string label)
         {
             var _context = DBEntities.GetContext();
             string user_name = Encruption.hashString(login);
@@ -23,7 +23,7 @@ namespace WpfApp1.Tests
         }
 
         [Fact]
-        public void MainWindow_bh_finds_no_user_for_a_wrong_password()
+        public void MainWindow_login_DoWork_finds_no_user_for_a_wrong_password()
         {
             var _context = DBEntities.GetContext();
             string user_name = Encruption.hashString("admin");

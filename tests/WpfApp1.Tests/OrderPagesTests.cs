@@ -79,7 +79,7 @@ namespace WpfApp1.Tests
             Assert.Equal(8700, rows.Values.Sum());
         }
 
-        /// <summary>EditOrderPage on a Granta (model 2): Button_Click's lookups, btn_Service_Click's lists, btn_Save_Click's rewrite of the order (brake pads twice) in a transaction with its worker, btn_del_Click's DELETEs.</summary>
+        /// <summary>EditOrderPage on a Granta (model 2): btn_serach_Click's lookups, btn_Service_Click's lists, btn_Save_Click's rewrite of the order (brake pads twice) in a transaction with its worker, btn_del_Click's DELETEs.</summary>
         [Fact]
         public void EditOrderPage_finds_the_order_lists_its_services_saves_it_under_its_number_and_deletes_it()
         {

@@ -32,15 +32,15 @@ namespace WpfApp1.Pages.Manager
         int summa;
         private DBEntities _context = DBEntities.GetContext();
         /// <summary>
-        /// Id of the model chosen in cb_2. The list holds only the chosen brand's models, so the
-        /// model is found by its name within that brand.
+        /// Id of the model chosen in Car_model_cb. The list holds only the chosen brand's models, so
+        /// the model is found by its name within that brand.
         /// </summary>
         int car_model_id
         {
             get
             {
-                string model_name = Convert.ToString(cb_2.SelectedItem);
-                return _context.Car_model.Where(model => model.car_Model == model_name && model.car_Brand == cb_1.SelectedIndex + 1).Select(model => model.id).FirstOrDefault();
+                string model_name = Convert.ToString(Car_model_cb.SelectedItem);
+                return _context.Car_model.Where(model => model.car_Model == model_name && model.car_Brand == Car_brand_cb.SelectedIndex + 1).Select(model => model.id).FirstOrDefault();
             }
         }
         public EditOrderPage()
@@ -49,13 +49,12 @@ namespace WpfApp1.Pages.Manager
             
             // The brand list is shown in query order. Elsewhere, brand id is taken as
             // SelectedIndex + 1, which holds only while this order matches the ids.
-            List<string> temp = _context.Database.SqlQuery<string>("SELECT car_brand FROM Car_brand").ToList();
-            cb_1.ItemsSource = temp;
+            Car_brand_cb.ItemsSource = _context.Database.SqlQuery<string>("SELECT car_brand FROM Car_brand").ToList();
         }
         /// <summary>
         /// Row of the services grid: tick state, service name and price.
         /// </summary>
-        public class SomeModel
+        public class ServiceRow
         {
            
             public bool HasThisService { get; set; }
@@ -559,7 +558,7 @@ namespace WpfApp1.Pages.Manager
                     bool is_combo_selection = false;
                     // All client and vehicle fields must be filled. The phone must be exactly 11
                     // characters, and its input filter allows digits only.
-                    if ((tb_1.Text != "") && (tb_2.Text != "") && (tb_3.Text != "") && (tb_4.Text != "") && (tb_4.Text.Length == 11) && (tb_5.Text != "") && (cb_1.SelectedItem != null) && (cb_2.SelectedItem != null) && (tb_6.Text != "") && (tb_7.Text != "") && (tb_8.Text != ""))
+                    if ((tb_surname.Text != "") && (tb_name.Text != "") && (tb_patronymic.Text != "") && (tb_phone_number.Text != "") && (tb_phone_number.Text.Length == 11) && (tb_VIN.Text != "") && (Car_brand_cb.SelectedItem != null) && (Car_model_cb.SelectedItem != null) && (tb_mileage.Text != "") && (tb_state_number.Text != "") && (tb_body_number.Text != ""))
                     {
                         // Stops at the first row with no consumable chosen, since that row cannot
                         // be mapped to a service.
@@ -589,20 +588,20 @@ namespace WpfApp1.Pages.Manager
                             // found, and the catch reports it.
                             int client_id = _context.Vehicle.Where(work => work.id == vechicle_id).Select(work => work.client).FirstOrDefault().Value;
                             Client client_upd = _context.Client.Where(clc => clc.id == client_id).Select(clc => clc).FirstOrDefault();
-                            client_upd.surname = tb_1.Text;
-                            client_upd.name = tb_2.Text;
-                            client_upd.patronymic = tb_3.Text;
-                            client_upd.phone_number = tb_4.Text;
+                            client_upd.surname = tb_surname.Text;
+                            client_upd.name = tb_name.Text;
+                            client_upd.patronymic = tb_patronymic.Text;
+                            client_upd.phone_number = tb_phone_number.Text;
                             _context.SaveChanges();
                             Vehicle vehicle_upd = _context.Vehicle.Where(work => work.id == vechicle_id).Select(work => work).FirstOrDefault();
                             // The client is looked up by phone number. If several clients share
                             // the number, the first one is linked to the vehicle.
-                            vehicle_upd.client = _context.Client.Where(client => client.phone_number == tb_4.Text).Select(client => client.id).FirstOrDefault();
+                            vehicle_upd.client = _context.Client.Where(client => client.phone_number == tb_phone_number.Text).Select(client => client.id).FirstOrDefault();
                             vehicle_upd.car_model = car_model_id;
-                            vehicle_upd.state_number = tb_7.Text;
-                            vehicle_upd.mileage = Convert.ToInt32(tb_6.Text);
-                            vehicle_upd.VIN = tb_5.Text;
-                            vehicle_upd.body_number = tb_8.Text;
+                            vehicle_upd.state_number = tb_state_number.Text;
+                            vehicle_upd.mileage = Convert.ToInt32(tb_mileage.Text);
+                            vehicle_upd.VIN = tb_VIN.Text;
+                            vehicle_upd.body_number = tb_body_number.Text;
                             _context.SaveChanges();
                             // The order is deleted and written again in one transaction, so a
                             // failed insert leaves the stored order as it was.
@@ -615,7 +614,7 @@ namespace WpfApp1.Pages.Manager
                                 // The order is written again under its own number, so its act and
                                 // the number on it stay valid.
                                 _context.Database.ExecuteSqlCommand($"INSERT INTO `Order` (id, vechicle, worker, `status`, repair_start_date, repair_completion_date, request_date, transfer_date) " +
-                            $"VALUES({order_id}, {_context.Vehicle.Where(vehicle => vehicle.VIN == tb_5.Text).Select(vehicle => vehicle.id).FirstOrDefault()}, {worker_id}, {1}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
+                            $"VALUES({order_id}, {_context.Vehicle.Where(vehicle => vehicle.VIN == tb_VIN.Text).Select(vehicle => vehicle.id).FirstOrDefault()}, {worker_id}, {1}, '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}', '{DateTime.Now:yyyy-MM-dd HH:mm:ss}')");
                                 // For each row, one Works row is inserted per unit of quantity.
                                 // The service is found from the car model, the row's service name
                                 // and the chosen consumable.
@@ -682,16 +681,16 @@ namespace WpfApp1.Pages.Manager
             {
                 // A search box that does not hold an integer throws here, and the grid keeps its
                 // old contents.
-                int temp = Convert.ToInt32(serach_textbox.Text);
+                int order_id = Convert.ToInt32(serach_textbox.Text);
                 // One entry per Works row, so a service with quantity 3 appears three times.
-                List<int?> wk_list = _context.Works.Where(work=>work.id_order==temp).Select(work => work.id_service).ToList();
+                List<int?> wk_list = _context.Works.Where(work=>work.id_order==order_id).Select(work => work.id_service).ToList();
                 // Only services of the selected model are listed.
-                List<int> services_ids = _context.Services.Where(serv => serv.car_model == car_model_id).Select(serv => (int)serv.id).ToList();
-                List<SomeModel> info = new List<SomeModel>();
+                List<int> services_ids = _context.Services.Where(serv => serv.car_model == car_model_id).Select(serv => serv.id).ToList();
+                List<ServiceRow> info = new List<ServiceRow>();
                 foreach (var item in services_ids.Where(item => wk_list.Contains(item)))
                 {
                     
-                    SomeModel model = new SomeModel()
+                    ServiceRow model = new ServiceRow()
                     {
                         HasThisService = true
                     };
@@ -709,19 +708,19 @@ namespace WpfApp1.Pages.Manager
 
                 for (int i = 0; i < services_ids.Count; i++)
                 {
-                    SomeModel model = new SomeModel()
+                    ServiceRow model = new ServiceRow()
                     {
                         HasThisService = false
                     };
-                    int temp1 = services_ids[i];
-                    model.service = _context.Services.Where(serv => serv.id == temp1).Select(serv => serv.service).FirstOrDefault();
-                    model.cost = (int)_context.Services.Where(serv => serv.id == temp1).Select(serv => serv.cost).FirstOrDefault();
+                    int service_id = services_ids[i];
+                    model.service = _context.Services.Where(serv => serv.id == service_id).Select(serv => serv.service).FirstOrDefault();
+                    model.cost = (int)_context.Services.Where(serv => serv.id == service_id).Select(serv => serv.cost).FirstOrDefault();
 
                     info.Add(model);
                 }
                 // Rows are merged by service name, and the first row of each name wins. Ticked
                 // rows were added first, so a name present in the order stays ticked.
-                List<SomeModel> temp_list = info.GroupBy(x => x.service)
+                List<ServiceRow> temp_list = info.GroupBy(x => x.service)
                                     .Select(x => x.First()).ToList();
                 // Built from info before the merge, so a name appears here once for every ticked
                 // row that carries it.
@@ -740,7 +739,7 @@ namespace WpfApp1.Pages.Manager
         /// Surname: input whose first character is a digit is rejected. Only the first character of
         /// each text composition is checked.
         /// </summary>
-        private void tb_1_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_surname_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (char.IsDigit(e.Text, 0))
             {
@@ -751,7 +750,7 @@ namespace WpfApp1.Pages.Manager
         /// <summary>
         /// First name: same rule as the surname.
         /// </summary>
-        private void tb_2_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_name_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (char.IsDigit(e.Text, 0))
             {
@@ -762,7 +761,7 @@ namespace WpfApp1.Pages.Manager
         /// <summary>
         /// Patronymic: same rule as the surname.
         /// </summary>
-        private void tb_3_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_patronymic_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (char.IsDigit(e.Text, 0))
             {
@@ -773,7 +772,7 @@ namespace WpfApp1.Pages.Manager
         /// <summary>
         /// Phone: only digits pass, which together with the length check in Save means 11 digits.
         /// </summary>
-        private void tb_4_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_phone_number_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (!char.IsDigit(e.Text, 0))
             {
@@ -784,7 +783,7 @@ namespace WpfApp1.Pages.Manager
         /// <summary>
         /// VIN: only letters and digits pass.
         /// </summary>
-        private void tb_5_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_VIN_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (!char.IsLetterOrDigit(e.Text, 0))
             {
@@ -796,7 +795,7 @@ namespace WpfApp1.Pages.Manager
         /// Mileage: only digits pass, so Convert.ToInt32 in Save fails only on an empty or too long
         /// value.
         /// </summary>
-        private void tb_6_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_mileage_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (!char.IsDigit(e.Text, 0))
             {
@@ -804,12 +803,12 @@ namespace WpfApp1.Pages.Manager
             }
         }
 
-        private void tb_7_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_state_number_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
 
         }
 
-        private void tb_8_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void tb_body_number_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
 
         }
@@ -818,7 +817,7 @@ namespace WpfApp1.Pages.Manager
         /// Looks up the order by the number in the search box and fills the client and vehicle
         /// fields. Any failure, including an order that does not exist, is shown as a message box.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btn_serach_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -827,23 +826,23 @@ namespace WpfApp1.Pages.Manager
                 int client_id = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.client).FirstOrDefault().Value;
                 if (_context.Order.Where(order => order.id == order_id).FirstOrDefault() != null)
                 {
-                    tb_1.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.surname).FirstOrDefault();
+                    tb_surname.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.surname).FirstOrDefault();
                     int model_index = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.car_model).FirstOrDefault();
                     // The brand combo index is set to brand id − 1, relying on the brand list
                     // being in id order from 1.
-                    cb_1.SelectedIndex = _context.Car_model.Where(model => model.id == model_index).Select(model => model.car_Brand).FirstOrDefault().Value - 1;
+                    Car_brand_cb.SelectedIndex = _context.Car_model.Where(model => model.id == model_index).Select(model => model.car_Brand).FirstOrDefault().Value - 1;
                     // The model list is reloaded here because setting SelectedIndex above may not
-                    // change the selection and so may not fire sc_cb_1.
-                    List<string> result_model = _context.Database.SqlQuery<string>($"SELECT car_model FROM Car_model WHERE car_brand = {cb_1.SelectedIndex + 1}").ToList();
-                    cb_2.ItemsSource = result_model;
-                    cb_2.SelectedItem = _context.Car_model.Where(model => model.id == model_index).Select(model => model.car_Model).FirstOrDefault();
-                    tb_2.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.name).FirstOrDefault();
-                    tb_3.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.patronymic).FirstOrDefault();
-                    tb_4.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.phone_number).FirstOrDefault();
-                    tb_5.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.VIN).FirstOrDefault();
-                    tb_6.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.mileage).FirstOrDefault().ToString();
-                    tb_7.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.state_number).FirstOrDefault();
-                    tb_8.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.body_number).FirstOrDefault();
+                    // change the selection and so may not fire Car_brand_cb_SelectionChanged.
+                    List<string> result_model = _context.Database.SqlQuery<string>($"SELECT car_model FROM Car_model WHERE car_brand = {Car_brand_cb.SelectedIndex + 1}").ToList();
+                    Car_model_cb.ItemsSource = result_model;
+                    Car_model_cb.SelectedItem = _context.Car_model.Where(model => model.id == model_index).Select(model => model.car_Model).FirstOrDefault();
+                    tb_name.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.name).FirstOrDefault();
+                    tb_patronymic.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.patronymic).FirstOrDefault();
+                    tb_phone_number.Text = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.phone_number).FirstOrDefault();
+                    tb_VIN.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.VIN).FirstOrDefault();
+                    tb_mileage.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.mileage).FirstOrDefault().ToString();
+                    tb_state_number.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.state_number).FirstOrDefault();
+                    tb_body_number.Text = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.body_number).FirstOrDefault();
 
                 }
             }
@@ -856,12 +855,12 @@ namespace WpfApp1.Pages.Manager
         /// <summary>
         /// Reloads the model list whenever the brand changes. The brand id is taken as index + 1.
         /// </summary>
-        private void sc_cb_1(object sender, SelectionChangedEventArgs e)
+        private void Car_brand_cb_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
             {
-                List<string> result_model = _context.Database.SqlQuery<string>($"SELECT car_model FROM Car_model WHERE car_brand = {cb_1.SelectedIndex + 1}").ToList();
-                cb_2.ItemsSource = result_model;
+                List<string> result_model = _context.Database.SqlQuery<string>($"SELECT car_model FROM Car_model WHERE car_brand = {Car_brand_cb.SelectedIndex + 1}").ToList();
+                Car_model_cb.ItemsSource = result_model;
             }
             catch (Exception ex)
             {
@@ -873,25 +872,25 @@ namespace WpfApp1.Pages.Manager
         /// Toggles the service under the clicked check box. A stored service is removed from
         /// first_list_service. A new service is added to list_service, or removed if it was already
         /// there. The clicked row must also be the selected grid row; when nothing is selected,
-        /// select_user is null and the catch shows the error.
+        /// selected_service is null and the catch shows the error.
         /// </summary>
         private void service1_selected_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                SomeModel select_user = data_grid.SelectedItem as SomeModel;
-                if (first_list_service.Contains(select_user.service))
+                ServiceRow selected_service = data_grid.SelectedItem as ServiceRow;
+                if (first_list_service.Contains(selected_service.service))
                 {
-                    first_list_service.Remove(select_user.service);
+                    first_list_service.Remove(selected_service.service);
 
                 }
-                else if (!list_service.Contains(select_user.service))
+                else if (!list_service.Contains(selected_service.service))
                 {
-                    list_service.Add(select_user.service);
+                    list_service.Add(selected_service.service);
                 }
                 else
                 {
-                    list_service.Remove(select_user.service);
+                    list_service.Remove(selected_service.service);
                 }
             }
             catch (Exception ex)
@@ -914,16 +913,16 @@ namespace WpfApp1.Pages.Manager
                     // itself is cleared next.
                     int order_id = Convert.ToInt32(serach_textbox.Text);
                     serach_textbox.Text = "";
-                    tb_1.Text = "";
-                    tb_2.Text = "";
-                    tb_3.Text = "";
-                    tb_4.Text = "";
-                    tb_5.Text = "";
-                    tb_6.Text = "";
-                    tb_7.Text = "";
-                    tb_8.Text = "";
-                    cb_1.SelectedIndex = -1;
-                    cb_2.SelectedIndex = -1;
+                    tb_surname.Text = "";
+                    tb_name.Text = "";
+                    tb_patronymic.Text = "";
+                    tb_phone_number.Text = "";
+                    tb_VIN.Text = "";
+                    tb_mileage.Text = "";
+                    tb_state_number.Text = "";
+                    tb_body_number.Text = "";
+                    Car_brand_cb.SelectedIndex = -1;
+                    Car_model_cb.SelectedIndex = -1;
                     // Works rows go first because they refer to the order.
                     _context.Database.ExecuteSqlCommand($"DELETE FROM `Works` WHERE id_order={order_id}");
                     _context.Database.ExecuteSqlCommand($"DELETE FROM `Order` WHERE id={order_id}");
@@ -953,7 +952,7 @@ namespace WpfApp1.Pages.Manager
                 if (Items_Control.Items.Count > 0)
                 {
                     bool is_combo_selection = false;
-                    if ((tb_1.Text != "") && (tb_2.Text != "") && (tb_3.Text != "") && (tb_4.Text != "") && (tb_4.Text.Length == 11) && (tb_5.Text != "") && (cb_1.SelectedItem != null) && (cb_2.SelectedItem != null) && (tb_6.Text != "") && (tb_7.Text != "") && (tb_8.Text != ""))
+                    if ((tb_surname.Text != "") && (tb_name.Text != "") && (tb_patronymic.Text != "") && (tb_phone_number.Text != "") && (tb_phone_number.Text.Length == 11) && (tb_VIN.Text != "") && (Car_brand_cb.SelectedItem != null) && (Car_model_cb.SelectedItem != null) && (tb_mileage.Text != "") && (tb_state_number.Text != "") && (tb_body_number.Text != ""))
                     {
                         foreach (StackPanel item in Items_Control.Items)
                         {
@@ -1110,7 +1109,7 @@ namespace WpfApp1.Pages.Manager
             left2.Format.Font.Color = Colors.Black;
             left2.Format.Font.ApplyFont(font);
             left2.AddParagraph("Идентификационный номер (VIN)");
-            left2.AddParagraph($"{tb_5.Text}");
+            left2.AddParagraph($"{tb_VIN.Text}");
             document.LastSection.Add(table1);
             table1 = new Table();
             table1.Borders.Width = 1;
@@ -1124,7 +1123,7 @@ namespace WpfApp1.Pages.Manager
             left3.Format.Font.Color = Colors.Black;
             left3.Format.Font.ApplyFont(font);
             left3.AddParagraph("Марка и модель автомобиля");
-            left3.AddParagraph($"{cb_1.SelectedItem?.ToString() + " " + cb_2.SelectedItem?.ToString()}");
+            left3.AddParagraph($"{Car_brand_cb.SelectedItem?.ToString() + " " + Car_model_cb.SelectedItem?.ToString()}");
             Cell right3 = row3.Cells[1];
             right3.Borders.Top.Visible = false;
             right3.Format.Font.Color = Colors.Black;
@@ -1151,13 +1150,13 @@ namespace WpfApp1.Pages.Manager
             left4.Format.Font.Color = Colors.Black;
             left4.Format.Font.ApplyFont(font);
             left4.AddParagraph("Регистрационный знак");
-            left4.AddParagraph($"{tb_7.Text}");
+            left4.AddParagraph($"{tb_state_number.Text}");
             Cell right4 = row4.Cells[1];
             right4.Borders.Top.Visible = false;
             right4.Format.Font.Color = Colors.Black;
             right4.Format.Font.ApplyFont(font);
             right4.AddParagraph("Пробег");
-            right4.AddParagraph($"{tb_6.Text}");
+            right4.AddParagraph($"{tb_mileage.Text}");
             Cell right_right1 = row4.Cells[2];
             right_right1.Borders.Top.Visible = false;
             right_right1.Format.Font.Color = Colors.Black;
@@ -1216,7 +1215,7 @@ namespace WpfApp1.Pages.Manager
             left5.Format.Font.Color = Colors.Black;
             left5.Format.Font.ApplyFont(font);
             left5.AddParagraph("Владелец автомобиля");
-            left5.AddParagraph($"{tb_1.Text + " " + tb_2.Text + " " + tb_3.Text}");
+            left5.AddParagraph($"{tb_surname.Text + " " + tb_name.Text + " " + tb_patronymic.Text}");
             document.LastSection.Add(table1);
             table1 = new Table();
             table1.Borders.Width = 1;
@@ -1229,7 +1228,7 @@ namespace WpfApp1.Pages.Manager
             left6.Format.Font.Color = Colors.Black;
             left6.Format.Font.ApplyFont(font);
             left6.AddParagraph("Номер телефона");
-            left6.AddParagraph($"{tb_4.Text}");;
+            left6.AddParagraph($"{tb_phone_number.Text}");;
             document.LastSection.Add(table1);
             table1 = new Table();
             table1.Borders.Width = 1;
@@ -1269,7 +1268,7 @@ namespace WpfApp1.Pages.Manager
             left9.Format.Font.Color = Colors.Black;
             left9.Format.Font.ApplyFont(font);
             left9.AddParagraph("Номера основных агрегатов:");
-            left9.AddParagraph("Номер кузова: " + tb_8.Text);
+            left9.AddParagraph("Номер кузова: " + tb_body_number.Text);
             left9.AddParagraph("Номер двигателя:");
             document.LastSection.Add(table1);
 

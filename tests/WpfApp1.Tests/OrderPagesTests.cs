@@ -164,9 +164,9 @@ namespace WpfApp1.Tests
             Assert.Equal(second.id, _context.Services.Where(serv => serv.car_model == car_model_id && serv.service == Content.ToString() && serv.consumable == cons_id).Select(serv => serv.id).Distinct().FirstOrDefault());
         }
 
-        /// <summary>ConfirmOrderPage.Button_Click: status 1 shows client, car and works; another status is not ready; an unknown number is not found.</summary>
+        /// <summary>ConfirmOrderPage.btn_serach_Click: status 1 shows client, car and works; another status is not ready; an unknown number is not found.</summary>
         [Fact]
-        public void ConfirmOrderPage_Button_Click_shows_only_orders_with_status_1()
+        public void ConfirmOrderPage_btn_serach_Click_shows_only_orders_with_status_1()
         {
             var _context = DBEntities.GetContext();
             var own = TestData.Vehicle(1);

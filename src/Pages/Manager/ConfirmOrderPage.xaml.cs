@@ -61,7 +61,7 @@ namespace WpfApp1.Pages.Manager
             int vechicle_id = _context.Order.Where(order => order.id == id).Select(order => order.vechicle).FirstOrDefault();
             int CarModel = _context.Vehicle.Where(vech => vech.id == vechicle_id).Select(vech => vech.car_model).FirstOrDefault();
             var OrderWork = _context.Order.Where(order => order.id == id).FirstOrDefault();
-            int j = 0;
+            int result_sum = 0;
             List<result_of_work> result = new List<result_of_work>();
             // Service names are grouped, so each service appears once however many Works rows
             // point to it.
@@ -71,30 +71,30 @@ namespace WpfApp1.Pages.Manager
             List<string> work_cost = _context.Database.SqlQuery<string>(@"SELECT SER.cost FROM Services SER, Works WOR WHERE WOR.id_order = {0} AND WOR.id_service = SER.id GROUP BY SER.service", id).ToList();
             for (int i = 0; i < work_name.Count; i++)
             {
-                result_of_work ioll = new result_of_work();
+                result_of_work result_model = new result_of_work();
                 string temp = work_name[i];
                 int cons_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.consumable).FirstOrDefault().GetValueOrDefault();
-                int cb = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
+                int consumable_cost = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
                 int service_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.id).FirstOrDefault();
                 // The consumable count is the number of Works rows that link this order to this
                 // service, so the same service added twice counts as 2.
                 int count_ = _context.Works.Where(wk => wk.id_order == id && wk.id_service == service_id).Count();
                 string consumable_name = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.consumable).FirstOrDefault();
-                ioll.number = i + 1;
-                ioll.service = work_name[i];
-                ioll.cost_service = Convert.ToInt32(work_cost[i]);
-                ioll.consumable = consumable_name;
-                ioll.cost_consumable = cb;
-                ioll.consumable_count = count_ ;
+                result_model.number = i + 1;
+                result_model.service = work_name[i];
+                result_model.cost_service = Convert.ToInt32(work_cost[i]);
+                result_model.consumable = consumable_name;
+                result_model.cost_consumable = consumable_cost;
+                result_model.consumable_count = count_ ;
                 // The service price is counted once, while the consumable price is multiplied by
                 // the number of Works rows. For example, a service price of 1500, a consumable
                 // price of 300 and 2 Works rows give 1500 + 300 * 2 = 2100.
-                ioll.cost_final = (Convert.ToInt32(work_cost[i])) + (cb * count_);
-                j = j + ((Convert.ToInt32(work_cost[i])) + (cb * count_));
-                result.Add(ioll);
+                result_model.cost_final = (Convert.ToInt32(work_cost[i])) + (consumable_cost * count_);
+                result_sum = result_sum + ((Convert.ToInt32(work_cost[i])) + (consumable_cost * count_));
+                result.Add(result_model);
             }
             // Stores the total for the "Итого" line of the PDF.
-            summa = j;
+            summa = result_sum;
             return result;
         }
         private void tb_serach_enter(object sender, MouseEventArgs e)
@@ -105,7 +105,7 @@ namespace WpfApp1.Pages.Manager
         /// Handles both the "Найти" and "Обновить" buttons. It fills the chips and the grid for the
         /// order typed in tb_serach.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void btn_serach_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -147,36 +147,36 @@ namespace WpfApp1.Pages.Manager
                                 CHIP_surname.Content = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.surname).FirstOrDefault();
                                 CHIP_patronumic.Content = _context.Client.Where(cl => cl.id == client_id).Select(cl => cl.patronymic).FirstOrDefault();
                                 //заполнение итоговой таблицы
-                                int j = 0;
+                                int result_sum = 0;
                                 List<result_of_work> result = new List<result_of_work>();
                                 List<string> work_name = _context.Database.SqlQuery<string>(@"SELECT SER.service FROM Services SER, Works WOR WHERE WOR.id_order = {0} AND WOR.id_service = SER.id GROUP BY SER.service", id).ToList();
                                 List<string> work_cost = _context.Database.SqlQuery<string>(@"SELECT SER.cost FROM Services SER, Works WOR WHERE WOR.id_order = {0} AND WOR.id_service = SER.id GROUP BY SER.service", id).ToList();
                                 for (int i = 0; i < work_name.Count; i++)
                                 {
-                                    result_of_work result_of_work = new result_of_work();
+                                    result_of_work result_model = new result_of_work();
                                     string temp = work_name[i];
                                     int cons_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.consumable).FirstOrDefault().GetValueOrDefault();
-                                    int cb = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
+                                    int consumable_cost = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
                                     int service_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == CarModel).Select(serv => serv.id).FirstOrDefault();
                                     int count_ = _context.Works.Where(wk => wk.id_order == id && wk.id_service == service_id).Count();
                                     string consumable_name = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.consumable).FirstOrDefault();
-                                    result_of_work.number = i + 1;
-                                    result_of_work.service = work_name[i];
-                                    result_of_work.cost_service = Convert.ToInt32(work_cost[i]);
-                                    result_of_work.consumable = consumable_name;
-                                    result_of_work.cost_consumable = cb;
-                                    result_of_work.consumable_count = count_;
+                                    result_model.number = i + 1;
+                                    result_model.service = work_name[i];
+                                    result_model.cost_service = Convert.ToInt32(work_cost[i]);
+                                    result_model.consumable = consumable_name;
+                                    result_model.cost_consumable = consumable_cost;
+                                    result_model.consumable_count = count_;
                                     // Same formula as in fill_print_pagt. The two copies must stay
                                     // in step, or the screen total and the printed total will
                                     // differ.
-                                    result_of_work.cost_final = (Convert.ToInt32(work_cost[i])) + (cb * count_);
-                                    j = j + ((Convert.ToInt32(work_cost[i])) + (cb * count_));
-                                    result.Add(result_of_work);
+                                    result_model.cost_final = (Convert.ToInt32(work_cost[i])) + (consumable_cost * count_);
+                                    result_sum = result_sum + ((Convert.ToInt32(work_cost[i])) + (consumable_cost * count_));
+                                    result.Add(result_model);
                                 }
                                 dgrid.ItemsSource = result;
                                 // Shows the total with the "руб" suffix. For example, a total of
                                 // 2100 is shown as "2100руб".
-                                CHIP_final_cost.Content = j.ToString() + "руб";
+                                CHIP_final_cost.Content = result_sum.ToString() + "руб";
                                 order_number = tb_serach.Text;
                             }
                             else
@@ -194,16 +194,16 @@ namespace WpfApp1.Pages.Manager
                     MessageBox.Show("Не указан номер заказа");
                 }
             }
-            catch (Exception u)
+            catch (Exception ex)
             {
                 // Any failure in the lookup, including bad input or a query error, is shown as its
                 // message instead of leaving the handler.
-                MessageBox.Show(u.Message.ToString());
+                MessageBox.Show(ex.Message.ToString());
             }
  
         }
         /// <summary>
-        /// The PDF reads the chip contents that Button_Click fills. A successful search must
+        /// The PDF reads the chip contents that btn_serach_Click fills. A successful search must
         /// therefore come first; otherwise the chip Content is null, ToString throws and the
         /// message is shown, as is a failure to save over a PDF still open in a viewer.
         /// </summary>

@@ -74,7 +74,7 @@ namespace WpfApp1.Pages.Manager
             // Every lookup in this method uses the highest Order id, so it reads the order
             // inserted most recently by SaveBotton_Click. If the Order table is empty, Max on an
             // int column throws.
-            int id = _context.Order.Select(orde => orde.id).Max();
+            int id = _context.Order.Select(order => order.id).Max();
             int status = _context.Order.Where(order => order.id == id).Select(order => order.status).FirstOrDefault();
             int vechicle = _context.Order.Where(order => order.id == id).Select(order => order.vechicle).FirstOrDefault();
             int car_model = _context.Vehicle.Where(veh => veh.id == vechicle).Select(veh => veh.car_model).FirstOrDefault();
@@ -85,35 +85,35 @@ namespace WpfApp1.Pages.Manager
             // many Works rows repeat it. The two lists are matched by index, so both queries must
             // keep the same grouping and row order.
             var name_service = _context.Database.SqlQuery<string>($"SELECT SER.service FROM Services SER, Works WOR WHERE WOR.id_order = {id} AND WOR.id_service = SER.id GROUP BY SER.service").ToList();
-            var cost__service = _context.Database.SqlQuery<string>($"SELECT SER.cost FROM Services SER, Works WOR WHERE WOR.id_order = {id} AND WOR.id_service = SER.id GROUP BY SER.service").ToList();
+            var service_costs = _context.Database.SqlQuery<string>($"SELECT SER.cost FROM Services SER, Works WOR WHERE WOR.id_order = {id} AND WOR.id_service = SER.id GROUP BY SER.service").ToList();
 
 
             for(int i = 0; i < name_service.Count; i++)
             {
-                result_of_work t = new result_of_work();
+                result_of_work result_model = new result_of_work();
                 string temp = name_service[i];
                 // Each service has one consumable, taken from its consumable column, for the
                 // model of the order's car. ".Value" throws when that column is null, so every
                 // service printed here needs a consumable set.
                 int cons_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == car_model).Select(serv => serv.consumable).FirstOrDefault().Value;
-                int cb = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
+                int consumable_cost = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.cost).FirstOrDefault();
                 int service_id = _context.Services.Where(serv => serv.service == temp && serv.car_model == car_model).Select(serv => serv.id).FirstOrDefault();
                 // The number of Works rows for this order and service is the consumable quantity.
                 // SaveBotton_Click inserts one row per unit chosen on the consumables screen.
                 int count_work = _context.Works.Where(wk => (wk.id_order == id) && (wk.id_service == service_id)).Count();
                 string name_cons = _context.Consumables.Where(con => con.id == cons_id).Select(con => con.consumable).FirstOrDefault();
-                t.number = i + 1;
-                t.service = name_service[i];
-                t.cost_service = Convert.ToInt32(cost__service[i]); 
-                t.consumable = name_cons;
-                t.cost_consumable = cb;
-                t.consumable_count = count_work;
+                result_model.number = i + 1;
+                result_model.service = name_service[i];
+                result_model.cost_service = Convert.ToInt32(service_costs[i]); 
+                result_model.consumable = name_cons;
+                result_model.cost_consumable = consumable_cost;
+                result_model.consumable_count = count_work;
                 // Line total is the service price once plus the consumable price times the
                 // quantity. For example, a service at 1500 with a consumable at 300 and quantity 2
                 // gives 1500 + 300 * 2 = 2100.
-                t.cost_final = Convert.ToInt32(cost__service[i]) + cb * count_work;
-                sum += Convert.ToInt32(cost__service[i]) + cb * count_work;
-                list_res.Add(t);
+                result_model.cost_final = Convert.ToInt32(service_costs[i]) + consumable_cost * count_work;
+                sum += Convert.ToInt32(service_costs[i]) + consumable_cost * count_work;
+                list_res.Add(result_model);
             }
 
             summa = sum;
@@ -349,9 +349,9 @@ namespace WpfApp1.Pages.Manager
                         // save with a message.
                         foreach (var item in items_control.Items)
                         {
-                            if (((item as StackPanel).Children[1] as StackPanel).Children[0] is ComboBox test)
+                            if (((item as StackPanel).Children[1] as StackPanel).Children[0] is ComboBox combo_box)
                             {
-                                if (test.SelectedItem == null)
+                                if (combo_box.SelectedItem == null)
                                 {
                                     flag = true;
                                     MessageBox.Show("Указаны не все расходники");
@@ -641,9 +641,9 @@ namespace WpfApp1.Pages.Manager
                         {
                             foreach (var item in items_control.Items)
                             {
-                                if (((item as StackPanel).Children[1] as StackPanel).Children[0] is ComboBox test)
+                                if (((item as StackPanel).Children[1] as StackPanel).Children[0] is ComboBox combo_box)
                                 {
-                                    if (test.SelectedItem == null)
+                                    if (combo_box.SelectedItem == null)
                                     {
                                         flag = true;
                                         MessageBox.Show("Указаны не все расходники");

@@ -137,7 +137,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch(Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
     }

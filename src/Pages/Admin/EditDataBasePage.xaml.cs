@@ -105,7 +105,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
                 return null;
             }
         }
@@ -163,7 +163,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
                 return null;
             }
         }
@@ -267,7 +267,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
                 return null;
             }
         }
@@ -366,7 +366,7 @@ namespace WpfApp1.Pages.Admin
                 // Throws ArgumentOutOfRangeException if the grid has fewer columns than the
                 // largest index used for the selected table. The message box shows it and the page
                 // keeps whatever headers were already set.
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
         /// <summary>
@@ -633,7 +633,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
                 return null;
             }
         }
@@ -670,16 +670,16 @@ namespace WpfApp1.Pages.Admin
                     // added by DataGridFill stands alone.
                     if (i == 0)
                     {
-                        value += " WHERE (`" + col[i] + "` LIKE '%" + sql_escape(tb_serach.Text.ToString()) + "%'";
+                        value += " WHERE (`" + col[i] + "` LIKE '%" + sql_escape(tb_serach.Text) + "%'";
                         continue;
                     }
-                    value += " OR `" + col[i] + "` LIKE '%" + sql_escape(tb_serach.Text.ToString()) + "%'";
+                    value += " OR `" + col[i] + "` LIKE '%" + sql_escape(tb_serach.Text) + "%'";
                 }
                 return value;
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
                 return null;
             }
         }
@@ -700,7 +700,7 @@ namespace WpfApp1.Pages.Admin
 
                 // This branch runs when the search box is empty, so the filter alone must supply
                 // the WHERE.
-                if (tb_serach.Text.ToString() == "")
+                if (tb_serach.Text == "")
                 {
                     for (int i = 0; i < itemcontrol.Items.Count; i++)
                     {
@@ -855,7 +855,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
                 return null;
             }
 
@@ -868,7 +868,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
 
@@ -979,7 +979,7 @@ namespace WpfApp1.Pages.Admin
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
 

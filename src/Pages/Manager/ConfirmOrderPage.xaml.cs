@@ -198,7 +198,7 @@ namespace WpfApp1.Pages.Manager
             {
                 // Any failure in the lookup, including bad input or a query error, is shown as its
                 // message instead of leaving the handler.
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
  
         }
@@ -215,7 +215,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
         /// <summary>

@@ -540,7 +540,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
         /// <summary>
@@ -650,7 +650,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -730,7 +730,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -848,7 +848,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -864,7 +864,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -895,7 +895,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -936,7 +936,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
 
         }
@@ -984,7 +984,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 

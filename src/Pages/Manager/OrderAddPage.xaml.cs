@@ -324,7 +324,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -445,7 +445,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -519,7 +519,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch(Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -534,7 +534,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -580,7 +580,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
             
         }
@@ -619,7 +619,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch(Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
         
@@ -669,7 +669,7 @@ namespace WpfApp1.Pages.Manager
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.Message.ToString());
+                    MessageBox.Show(ex.Message);
                 }
             }
             else

@@ -322,7 +322,7 @@ namespace WpfApp1.Pages.Manager
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
     }

@@ -57,7 +57,7 @@ namespace WpfApp1.Pages.Mechanic
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -50,7 +50,7 @@ namespace WpfApp1.Pages.Mechanic
             }
             catch (Exception er)
             {
-                MessageBox.Show(er.Message.ToString());
+                MessageBox.Show(er.Message);
             }
         }
 

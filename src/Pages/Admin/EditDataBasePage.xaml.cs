@@ -1140,8 +1140,8 @@ namespace WpfApp1.Pages.Admin
                         WindowBlack.Visibility = Visibility.Visible;
                         CanvasCar_Brand.Visibility = Visibility.Visible;
                         // The chip shows MAX(id) + 1. Example: with ids up to 7 it shows 8, and
-                        // an empty table (MAX is NULL) shows 1. The value is only displayed. The insert does not set id, so the database
-                        // assigns the real one.
+                        // an empty table (MAX is NULL) shows 1. The value is only displayed. The
+                        // insert does not set id, so the database assigns the real one.
                         string last_id= _context.Database.SqlQuery<string>("SELECT MAX(id) FROM Car_brand").First();
                         IDCar_Brand.Icon = (Convert.ToInt32(last_id) + 1).ToString();
                     }
